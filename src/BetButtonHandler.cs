@@ -1,0 +1,77 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class BetButtonHandler : MonoBehaviour, IPointerClickHandler
+{
+    public int betButtonId;
+
+    Button b;
+
+    NewTitliGameControl gameControl;
+
+    // Use this for initialization
+    void Awake()
+    {
+        b = GetComponent<Button>();
+        gameControl = FindObjectOfType<NewTitliGameControl>();
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (b.IsInteractable())
+        {
+            if (eventData.button == PointerEventData.InputButton.Right)
+                gameControl.BetClearClick(betButtonId);
+            else if (eventData.button == PointerEventData.InputButton.Left)
+                gameControl.BetClick(betButtonId, TSDataManager.Instance.BetCursorValue * TSDataManager.Instance.TrashMultiplier);
+
+        }
+
+    }
+
+    bool animate = true;
+
+    private void Update()
+    {
+        if (animate && TSDataManager.Instance.AnimateWinner && betButtonId == TSDataManager.Instance.GameResult)
+        {
+            Debug.Log("Blinking Result : " + TSDataManager.Instance.GameResult);
+            // Cleared so that Update starts only one blink coroutine while the condition holds,
+            // instead of a new one every frame.
+            animate = false;
+            StartCoroutine(AnimateWinner());
+        }
+
+    }
+
+    IEnumerator AnimateWinner()
+    {
+        bool toggle = true;
+        // Taken before the first swap so the button can be restored after blinking.
+        Sprite normalSprite = b.image.sprite;
+        while (TSDataManager.Instance.AnimateWinner && betButtonId == TSDataManager.Instance.GameResult)
+        {
+            if (toggle)
+            {
+                b.image.sprite = b.spriteState.highlightedSprite;
+                toggle = false;
+            }
+            else if (!toggle)
+            {
+                b.image.sprite = normalSprite;
+                toggle = true;
+            }
+
+            // Each image holds for 0.25 s, so one full blink takes 0.5 s.
+            yield return new WaitForSeconds(0.25f);
+        }
+
+        b.image.sprite = normalSprite;
+        // Re-armed so the button can blink again in a later round.
+        animate = true;
+    }
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so attaching this component changes nothing.
+/// </summary>
+public class RouletteComboBtn : MonoBehaviour {
+
+
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

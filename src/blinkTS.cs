@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class blinkTS : MonoBehaviour
+{
+    public Sprite star1;
+    public Sprite star2;
+    public TSGameControl tsgc;
+    private float timer = 0.3f;
+    private float delay = 0.3f;
+
+    // Update is called once per frame
+    public void Update()
+    {
+        if (tsgc.mt.myCoolTimer <= 15 && tsgc.mt.myCoolTimer >= 11)
+        {
+            timer -= Time.deltaTime;
+            if (timer <= 0)
+            {
+                if (this.gameObject.GetComponent<Image>().sprite == star1)
+                {
+                    this.gameObject.GetComponent<Image>().sprite = star2;
+                    timer = delay;
+                    return;
+                }
+                else if (this.gameObject.GetComponent<Image>().sprite == star2)
+                {
+                    this.gameObject.GetComponent<Image>().sprite = star1;
+                    timer = delay;
+                    return;
+                }
+            }
+        }
+        this.gameObject.GetComponent<Image>().sprite = star1;
+        
+    }
+
+}
