@@ -23,7 +23,7 @@ public class DataLoadingError : MonoBehaviour
             else
             {
                 // Offline, the popup shows only when neither cached key holds a value.
-                if (PlayerPrefs.GetString("ltft") == string.Empty && PlayerPrefs.GetString("winner") == string.Empty)
+                if (PlayerPrefs.GetString("ltFT") == string.Empty && PlayerPrefs.GetString("winner") == string.Empty)
                 {
                     popupPanel.SetActive(true);
                 }

@@ -587,7 +587,7 @@ public class FTGameControl : MonoBehaviour
 
     public void ExitGame()
     {
-        SyncManager.Instance.OnRetrieveErrorR = null;
+        SyncManager.Instance.OnRetrieveErrorFT = null;
         SyncManager.Instance.GameResultR = null;
 
         // The chip is stored as a positive value, so trash mode is not carried into the next

@@ -72,9 +72,7 @@ public class RCheckNetwork : MonoBehaviour {
 		StartCoroutine(rPlayerPref.getDetailsOnline((temp) =>{
 			if(temp != null){
 				last10Data.Start ();
-				// float.Parse throws if either stored string is empty or not a number, which would
-				// stop this callback before the overlay is hidden.
-				rGameControl.Wheel_Ball (float.Parse(PlayerPrefs.GetString ("b_a_ft")), float.Parse(PlayerPrefs.GetString ("w_a_ft")));
+				rGameControl.Wheel_Ball (float.Parse(PlayerPrefs.GetString ("b_a_r")), float.Parse(PlayerPrefs.GetString ("w_a_r")));
 				StartCoroutine (rPlayerPref.GetUserBal (username, (res) => {
 					if (res != null) {
 						rGameControl.Load ();

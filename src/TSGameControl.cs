@@ -152,7 +152,7 @@ public class TSGameControl : MonoBehaviour
 		bal = double.Parse(Bal);
 
 		scoreD.text = bal.ToString();
-		Win = PlayerPrefs.GetString("winner");
+		Win = PlayerPrefs.GetString("winnerTS");
 
 		win = double.Parse(Win);
 
@@ -710,7 +710,7 @@ public class TSGameControl : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Collects winnings only after UpdateUserInfo returns non-null. Points grow by "winner", which
+	/// Collects winnings only after UpdateUserInfo returns non-null. Points grow by "winnerTS", which
 	/// int.Parse reads, so it must be a whole number string. takeValue blocks a second collect
 	/// until Start() resets it.
 	/// </summary>
@@ -729,13 +729,13 @@ public class TSGameControl : MonoBehaviour
 					bts.enabled = false;
 					takeValue = 1;
 					ClearBet();
-					string w = PlayerPrefs.GetString("winner");
+					string w = PlayerPrefs.GetString("winnerTS");
 					bal = bal + int.Parse(w);
 					win = 0;
 					scoreD.text = bal.ToString();
 					winnerD.text = win.ToString();
 					PlayerPrefs.SetString("points", bal.ToString());
-					PlayerPrefs.SetString("winner", win.ToString());
+					PlayerPrefs.SetString("winnerTS", win.ToString());
 					MessageDisplay.text = "  ";
 				}
 				else
@@ -1273,7 +1273,7 @@ public class TSGameControl : MonoBehaviour
 		// The shown score is recomputed every frame as saved points minus the live stake. The
 		// scoreD.text writes in the LoadOn methods are overwritten here and in OnGUI.
 		scoreD.text = (bal - balance).ToString();
-		Win = PlayerPrefs.GetString("winner");
+		Win = PlayerPrefs.GetString("winnerTS");
 		win = double.Parse(Win);
 		// balance is summed after scoreD is used above, so the displayed score lags the stake by
 		// one frame. OnGUI rewrites it using the fresh sum.
@@ -1385,7 +1385,7 @@ public class TSGameControl : MonoBehaviour
 		}
 		// Round reset. happen is set to 1 at second 10 and cleared here, so this runs once per
 		// round. Start() reloads points and winner from PlayerPrefs and zeroes the holdings. That
-		// is why ResultDisplay must run first: it writes the new "winner" value that Start() then
+		// is why ResultDisplay must run first: it writes the new "winnerTS" value that Start() then
 		// reads back.
 		if ((int)mt.myCoolTimer == 54 && happen == 1)
 		{
@@ -1430,7 +1430,7 @@ public class TSGameControl : MonoBehaviour
 			}
 			if (onlineUpd == 0)
 			{
-				ins.UpdateOnline(u_name);
+				StartCoroutine(ins.UpdateOnline(u_name));
 				onlineUpd = 1;
 			}
 		}
@@ -1512,11 +1512,11 @@ public class TSGameControl : MonoBehaviour
 		}
 		// The shown winnings add any untaken earlier win to this round's.
 		winnerD.text = (win + newWinner).ToString();
-		// "winner" is only overwritten when a bet was confirmed this round. A demo round leaves
+		// "winnerTS" is only overwritten when a bet was confirmed this round. A demo round leaves
 		// the saved winnings untouched.
 		if (c_balance != 0)
 		{
-			PlayerPrefs.SetString("winner", newWinner.ToString());
+			PlayerPrefs.SetString("winnerTS", newWinner.ToString());
 			clearNewWinner();
 		}
 		PlayerPrefs.SetString("betVal", "0");
@@ -1568,7 +1568,7 @@ public class TSGameControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On success it writes "points", "tempBal" and "winner" from the first element of the first
+	/// On success it writes "points", "tempBal" and "winnerTS" from the first element of the first
 	/// element of the response. On any network or HTTP error the callback gets null and PlayerPrefs
 	/// are left unchanged.
 	/// </summary>
@@ -1592,7 +1592,7 @@ public class TSGameControl : MonoBehaviour
 				SimpleJSON.JSONObject PreP = (SimpleJSON.JSONObject)SimpleJSON.JSON.Parse(www.downloadHandler.text);
 				PlayerPrefs.SetString("points", PreP[0][0]["points"].Value);
 				PlayerPrefs.SetString("tempBal", PreP[0][0]["tempBal"].Value);
-				PlayerPrefs.SetString("winner", PreP[0][0]["winner"].Value);
+				PlayerPrefs.SetString("winnerTS", PreP[0][0]["winnerTS"].Value);
 				success?.Invoke((string)PreP);
 			}
 		}

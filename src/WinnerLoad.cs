@@ -27,7 +27,8 @@ public class WinnerLoad : MonoBehaviour
     }
     public void load_win(string u_name)
     {
-
+        win = double.Parse(PlayerPrefs.GetString("winnerTS"));
+        winner.text = win.ToString();
     }
     public void load_winBG(string u_name)
     {
