@@ -78,7 +78,7 @@ public class DashboardNav : MonoBehaviour
         reload -= Time.deltaTime;
         ID.text = username;
         points.text = ((double.Parse(PlayerPrefs.GetString("tempBal")) + double.Parse(PlayerPrefs.GetString("betVal")))).ToString();
-        if(Input.GetKeyDown(KeyCode.Escape))
+        if(Input.GetKeyUp(KeyCode.Escape))
         {
             Logout();
         }
