@@ -19,6 +19,9 @@ public static class Program
     static readonly BlockingCollection<string> input = new BlockingCollection<string>();
     static readonly Stopwatch clock = Stopwatch.StartNew();
     static double last;
+    // The frame and the clock that `wait` counts: real time here; a test puts a clock of its own in both.
+    public static Action Frame = RealFrame;
+    public static Func<double> Now = () => clock.Elapsed.TotalSeconds;
 
     public static void Main()
     {
@@ -44,7 +47,7 @@ public static class Program
     }
 
     // One frame, paced to 30 a second; deltaTime is the real time since the last one (at most a third of a second, as Unity).
-    static void Frame()
+    static void RealFrame()
     {
         var wait = last + 1.0 / 30 - clock.Elapsed.TotalSeconds;
         if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
@@ -56,8 +59,8 @@ public static class Program
 
     static void Frames(double seconds)
     {
-        var end = clock.Elapsed.TotalSeconds + seconds;
-        while (clock.Elapsed.TotalSeconds < end && !Engine.QuitRequested) Frame();
+        var end = Now() + seconds;
+        while (Now() < end && !Engine.QuitRequested) Frame();
     }
 
     static void Run(Action a)
@@ -69,7 +72,7 @@ public static class Program
     static void Say(string s) => Console.WriteLine("> " + s);
 
     // Runs one command; false ends the run.
-    static bool Do(string line)
+    public static bool Do(string line)
     {
         line = Regex.Replace(line, @"(^|\s)#.*$", "").Trim();
         if (line == "") return true;
@@ -117,7 +120,7 @@ public static class Program
     static double Number(string s) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0;
 
     // An object by name (active ones first), or the object that Component.field (or Component.field[i]) holds.
-    static GameObject Find(string spec)
+    public static GameObject Find(string spec)
     {
         var all = Engine.Objects.OrderBy(g => g.activeInHierarchy ? 0 : 1).ToList();
         var named = all.FirstOrDefault(g => g.name == spec);
