@@ -236,6 +236,7 @@ public static class Scenes
         Set(game, "b" + i, b);
         Set(blink, "b" + i, b);
         var (on, off) = (Resources.Load<Sprite>("ab" + i), Resources.Load<Sprite>("db" + i));
+        b.image.sprite = off; // the cell's art in the scene is its unlit sprite
         Set(game, "ab" + i, on);
         Set(game, "db" + i, off);
         Set(blink, "an" + i, on);
