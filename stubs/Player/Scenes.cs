@@ -195,7 +195,13 @@ public static class Scenes
     {
         var nt = Add<NewTitliGameControl>();
         for (int i = 0; i < 12; i++)
-            (nt.betBtns[i] = Btn("bet" + i, null, null, "btn_bet")).gameObject.AddComponent<BetButtonHandler>().betButtonId = i;
+        {
+            var b = nt.betBtns[i] = Btn("bet" + i, null, null, "btn_bet");
+            b.gameObject.AddComponent<BetButtonHandler>().betButtonId = i;
+            // The symbol's art, and its lit art that the winning symbol blinks to.
+            b.image.sprite = Resources.Load<Sprite>("new_titli_bet_icons/" + i);
+            b.spriteState = new SpriteState { highlightedSprite = Resources.Load<Sprite>("new_titli_bet_icons/" + i + "-lit") };
+        }
         for (int i = 0; i < 6; i++) nt.splitBetBtns[i] = Btn("split" + i, null, null, "btn_split_2");
         for (int i = 0; i < 5; i++) nt.quadBetBtns[i] = Btn("quad" + i, null, null, "btn_split_4");
         foreach (var v in Chips) Btn("coin" + v, null, null, "btn_coin").gameObject.AddComponent<BetCoinHandler>().betCoinVal = v;
