@@ -494,7 +494,7 @@ public class NewTitliGameControl : MonoBehaviour
                 for (int i = 0; i < arr.Count; i++)
                 {
 
-                    last5Data[i] = (int)arr[i]["game_result"];
+                    last5Data[arr.Count - 1 - i] = (int)arr[i]["game_result"];
                 }
                 isConnected = true;
                 s?.Invoke(success);
@@ -586,6 +586,7 @@ public class NewTitliGameControl : MonoBehaviour
                 winAmt=0;
                 previousWinAmt = 0;
                 ClearBet();
+                PlayerPrefs.SetString("points", totalBalance + "");
 
                 PlayerPrefs.SetString("winnerTS", (winAmt + previousWinAmt) + "");
                 PlayerPrefs.SetString("new_winnerTS", (winAmt + previousWinAmt) + "");

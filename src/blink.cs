@@ -37,7 +37,10 @@ public class blink : MonoBehaviour
                 }
             }
         }
-        this.gameObject.GetComponent<Image>().sprite = star1;
+        else
+        {
+            this.gameObject.GetComponent<Image>().sprite = star1;
+        }
         
     }
 

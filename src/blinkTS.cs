@@ -31,7 +31,10 @@ public class blinkTS : MonoBehaviour
                 }
             }
         }
-        this.gameObject.GetComponent<Image>().sprite = star1;
+        else
+        {
+            this.gameObject.GetComponent<Image>().sprite = star1;
+        }
         
     }
 

@@ -26,6 +26,11 @@ public class AnimationTests
         // The values probe k showed from second hi down to lo of the round, sorted and distinct.
         public string Seen(int k, int round, int hi, int lo) => string.Join(" ",
             this.Where(f => f.round == round && f.second <= hi && f.second >= lo).Select(f => f.shows[k]).Distinct().OrderBy(v => v));
+
+        // The most frames in a row that probe k showed value from second hi down to lo of the round.
+        public int Longest(int k, int round, int hi, int lo, string value) =>
+            this.Where(f => f.round == round && f.second <= hi && f.second >= lo)
+                .Aggregate((run: 0, best: 0), (a, f) => f.shows[k] == value ? (a.run + 1, Math.Max(a.best, a.run + 1)) : (0, a.best)).best;
     }
 
     static Func<string> Shows(Host host, string spec) => () =>
@@ -55,7 +60,8 @@ public class AnimationTests
         host.Do("hover DashboardNav.R");
         Assert.Same(h.menu, r.image);
         host.Do("leave DashboardNav.R");
-        Assert.Same(h.menu1, r.image);
+        Assert.Same(r.GetComponent<Image>(), r.image);
+        Assert.Equal("star2", r.image.overrideSprite.name);
     }
 
     [Fact]
@@ -67,6 +73,7 @@ public class AnimationTests
         var w = new Watch(host, 650, RoundSecond, Shows(host, "blink"), Shows(host, "blinking"), Shows(host, "tSound"),
             Shows(host, "AudioPlayFT"), Shows(host, "ResultBlinkFT.b" + res));
         Assert.Equal("star1 star2", w.Seen(0, 0, 15, 11));      // blink: 15 to 11 only
+        Assert.True(w.Longest(0, 0, 15, 11, "star2") > 1);
         Assert.Equal("star1", w.Seen(0, 0, 36, 16));
         Assert.Equal("star1", w.Seen(0, 0, 10, 0));
         Assert.Equal("star2", w.Seen(1, 1, 59, 56));             // blinking: rests above 55
@@ -112,6 +119,7 @@ public class AnimationTests
         var w = new Watch(host, 650, RoundSecond, Shows(host, "blinkTS"), Shows(host, "blinkingT"), Shows(host, "blinkingTS"),
             Shows(host, "BlinkingTS1"), Shows(host, "AudioPlayTS"), Shows(host, "ResultBlinkTS.b" + res));
         Assert.Contains("star2", w.Seen(0, 0, 15, 11));         // blinkTS: 15 to 11 only
+        Assert.True(w.Longest(0, 0, 15, 11, "star2") > 1);
         Assert.Equal("star1", w.Seen(0, 0, 36, 16));
         Assert.Equal("star1", w.Seen(0, 0, 10, 0));
         for (int k = 1; k <= 3; k++)                            // blinkingT, blinkingTS, BlinkingTS1: 55 and below

@@ -8,6 +8,7 @@ using Xunit;
 public class TitliTests
 {
     static int Sent(Host h, string path) { lock (h.Requests) return h.Requests.Count(r => r == "POST " + path); }
+    static string LastRow(Host h) => string.Join(" ", Enumerable.Range(0, 5).Select(i => h.Find("last" + i).GetComponent<Image>().sprite.name));
 
     // Opens on a fresh start (only "winnerTS" stored), pings online, bets by keys and a button, sends at 10, shows at 54, Space takes.
     [Fact]
@@ -73,7 +74,8 @@ public class TitliTests
         Assert.Equal("Your Bet is NOT PLACED ON SERVER", host.Text("MessageDisplay"));
     }
 
-    // Coins pick the value, a click bets, the clock blinks 15..10, the bet goes at 10, the wheel stops on the result, it blinks, Take pays.
+    // Coins pick the value, a click bets, the clock blinks 15..10, the bet goes at 10, the wheel stops on the result, it blinks, Take pays
+    // and the paid score holds at the next result; a reconnect keeps the last five oldest first.
     [Fact]
     public void NewTitliBetsSendsAt10SpinsToTheResultBlinksItAndTakes()
     {
@@ -98,6 +100,12 @@ public class TitliTests
         Assert.Equal(new[] { "new_titli_bet_icons/3", "new_titli_bet_icons/3-lit" }, sprites.OrderBy(s => s));
         host.Do("click btn_take", "wait 0.5");
         Assert.Equal(("1130", "0"), (host.Text("score"), host.Text("winner")));
+        host.WaitForSecond(54);
+        host.Frame();
+        Assert.Equal("1130", host.Text("score"));
+        var row = LastRow(host);
+        host.Do("offline", "wait 0.5", "online", "wait 3");     // the reconnect reads the last results newest first
+        Assert.Equal(row, LastRow(host));
     }
 
     // Right click and trash mode take a coin off (never below 0), split and quad share it, Cancel returns all; OK sends once.

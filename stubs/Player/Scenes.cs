@@ -44,13 +44,15 @@ public static class Scenes
         d.FT = Btn("FT", d.FunTarget);
         d.TS = Btn("TS", d.TitliSorat);
         d.R = Btn("R", d.Roulette);
+        var he = d.R.gameObject.AddComponent<HowverEffect>();   // before DashboardHover, so leaving ends on R's own image
+        he.roulette = d.R;
+        he.menu1 = d.R.image;
         foreach (var b in new[] { d.FT, d.TS, d.R })
         {
             b.gameObject.AddComponent<DashboardHover>().b = b;
             var h4 = b.gameObject.AddComponent<OnHover4>();
             h4.b1 = h4.b2 = h4.b3 = h4.b4 = b;
         }
-        d.R.gameObject.AddComponent<HowverEffect>().roulette = d.R;
         Btn("transfer", d.display_transp);
         Btn("logout", d.Logout);
         Btn("exit", d.AppExit);
