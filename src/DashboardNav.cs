@@ -209,8 +209,6 @@ public class DashboardNav : MonoBehaviour
             StopCoroutine(logout);
         }
         logout = StartCoroutine(Session_Logout(username));
-        SceneManager.LoadScene(0);
-        StopCoroutine(logout);
     }
 
     public IEnumerator GetUserBal(string username)
@@ -278,5 +276,6 @@ public class DashboardNav : MonoBehaviour
             PlayerPrefs.SetString("tempBal", "0");
             PlayerPrefs.SetString("betVal","0");
         }
+        request.Dispose();
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Linq;
 using System.Text;
 using System.Timers;
 using System.Xml.Serialization;
@@ -438,10 +439,10 @@ public class FTGameControl : MonoBehaviour
 
     /// <summary>
     /// A stake is accepted only when the shown balance covers the chip and is above zero, and the
-    /// digit's stake would not go below zero. With a negative chip the first test always holds, so
+    /// digit's stake would not go below zero. A negative chip passes both balance tests, so
     /// removal is never blocked by the balance.
     /// </summary>
-    private bool BetCondition(int btnKey) { return double.Parse(scoreD.text) >= AmountBetLoader && double.Parse(scoreD.text) > 0 && AmountBetLoader + holding[btnKey] >= 0; }
+    private bool BetCondition(int btnKey) { return double.Parse(scoreD.text) >= AmountBetLoader && (double.Parse(scoreD.text) > 0 || AmountBetLoader < 0) && AmountBetLoader + holding[btnKey] >= 0; }
 
     /// <summary>
     /// Adds the current chip to one digit, or removes it on right click or in trash mode.
@@ -1376,7 +1377,7 @@ public class FTGameControl : MonoBehaviour
                    // the balance from before staking, and the stakes on screen are cleared.
                    if (res == null)
                    {                     
-                       var balance = scoreD.text;
+                       var balance = bal;
                        MessageDisplay.text = $"BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE : {balance}";
                        betRollBack();
                        StartCoroutine(blinkDisplay(5));
@@ -1461,7 +1462,7 @@ public class FTGameControl : MonoBehaviour
     /// </summary>
     public void OnGUI()
     {
-        FTtimerDisplay.text = "00:" + (int)mt.myCoolTimer + "";
+        FTtimerDisplay.text = "00:" + ((int)mt.myCoolTimer).ToString("00");
         balanceD.text = balance + "";
     }
 
@@ -1560,7 +1561,7 @@ public class FTGameControl : MonoBehaviour
                 PlayerPrefs.SetString("points", userData[0][0]["points"].Value);
                 PlayerPrefs.SetString("tempBal", userData[0][0]["tempBal"].Value);
                 PlayerPrefs.SetString("winnerFT", userData[0][0]["winnerFT"].Value);
-                success?.Invoke(userData);
+                success?.Invoke(www.downloadHandler.text);
             }
         }
     }
@@ -1576,6 +1577,7 @@ public class FTGameControl : MonoBehaviour
         if (SyncManager.Instance.ftCHolding != null && SyncManager.Instance.ftCHolding.Length > 0)
         {
             prev_b = (double[])SyncManager.Instance.ftCHolding.Clone();
+            prev_total = prev_b.Sum();
 
             /*
              * Persisting previous BetState

@@ -35,7 +35,7 @@ public class GameClock : MonoBehaviour
             timeLeft -= Time.deltaTime;
             if (timeLeft < 0)
             {
-                timeLeft = 60;
+                timeLeft += 60;
                 syncFlag = true;
 
             }
@@ -44,7 +44,7 @@ public class GameClock : MonoBehaviour
             {
                 timer = spry;
                 TSDataManager.Instance.Timer = timer;
-                gameClock.text = "00:" + timer;
+                gameClock.text = "00:" + timer.ToString("00");
             }
             if (spry == 30 && syncFlag)
             {
@@ -95,7 +95,7 @@ public class GameClock : MonoBehaviour
                failedAttempts++;
                if (failedAttempts < 3)
                {
-                   SyncTime(null);
+                   SyncTime(s);
                }
            });
     }

@@ -31,6 +31,7 @@ public class Login : MonoBehaviour
 	string status;
 	string on_off;
 	private Coroutine clogin;
+	private IEnumerator loginRoutine;
 	private Coroutine con;
 	private Coroutine cexit;
 	[HideInInspector]
@@ -99,13 +100,16 @@ public class Login : MonoBehaviour
 		// Enter cannot leave two responses racing.
 		if (clogin != null) {
 			StopCoroutine (clogin);
+			// A stopped coroutine does not leave its using block, so its request is disposed here.
+			((IDisposable)loginRoutine).Dispose ();
 		}
 
 		// The "GK" prefix is added before encoding. It is added again to the session name when the
 		// login succeeds.
 		username = "GK" + user.text;
 		password = pass.text;
-		clogin = StartCoroutine (newlogin (username, password));
+		loginRoutine = newlogin (username, password);
+		clogin = StartCoroutine (loginRoutine);
 	}
 
 	/// <summary>

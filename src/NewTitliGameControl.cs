@@ -260,7 +260,7 @@ public class NewTitliGameControl : MonoBehaviour
                 CancelBet();
                 break;
             case "bet_prev":
-                ClearBet();
+                CancelBet();
                 SetPreviousBet();
                 break;
         }
@@ -441,7 +441,7 @@ public class NewTitliGameControl : MonoBehaviour
             {
                 Debug.Log(error);
                 StartCoroutine(BlinkDisplay(5));
-                double bal = totalBalance;
+                double bal = totalBalance + totalBet;
                 message.text = "BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE: " + bal;
                 CancelBet();
             });

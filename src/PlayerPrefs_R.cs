@@ -100,7 +100,7 @@ public class PlayerPrefs_R : MonoBehaviour
                 PlayerPrefs.SetString("points", json[0][0]["points"].Value);
                 PlayerPrefs.SetString("tempBal", json[0][0]["tempBal"].Value);
                 PlayerPrefs.SetString("winnerR", json[0][0]["winnerR"].Value);
-                success?.Invoke(json);
+                success?.Invoke(www.downloadHandler.text);
             }
         }
     }

@@ -45,9 +45,8 @@ public class PlayerPrefs_TS : MonoBehaviour
             www.useHttpContinue = false;
             yield return www.SendWebRequest();
             Debug.Log("Getting details received:"+mt.myCoolTimer.ToString() + www.downloadHandler.text);
-            // Only network and HTTP errors take this branch. Any other response body goes to the
-            // parser.
-            if (www.isNetworkError || www.isHttpError)
+            // Network and HTTP errors and a blank body take this branch.
+            if (www.isNetworkError || www.isHttpError || string.IsNullOrWhiteSpace(www.downloadHandler.text))
             {
                 Debug.Log(www.error);
                 success?.Invoke(null);
@@ -82,7 +81,7 @@ public class PlayerPrefs_TS : MonoBehaviour
             Debug.Log("Getting last 10 of game:" + mt.myCoolTimer.ToString());
             yield return www.SendWebRequest();
             Debug.Log("last 10 of game received:"+mt.myCoolTimer.ToString() + www.downloadHandler.text);
-            if (www.isNetworkError || www.isHttpError)
+            if (www.isNetworkError || www.isHttpError || string.IsNullOrWhiteSpace(www.downloadHandler.text))
             {
                 Debug.Log(www.error);
                 success?.Invoke(null);

@@ -16,6 +16,14 @@ public class PointsTransferScreen : MonoBehaviour
     public DashboardNav dashboardNav;
     public InputField balance;
 
+    [System.Serializable]
+    public class TransferData
+    {
+        public string toAccount;
+        public string password;
+        public double amount;
+    }
+
     public void TransferPoints()
     {
         StartCoroutine(Transfer());
@@ -30,12 +38,15 @@ public class PointsTransferScreen : MonoBehaviour
         {
             int timeout = 5;
 
-            // Field text is concatenated without escaping; amount goes in unquoted, so it must
-            // already be valid JSON number text.
-            string jsonData = "{\"toAccount\":\"" + toAccount.text + "\",\"password\":\"" + this.pin.text + "\", \"amount\": " + amount.text + "}";
+            string jsonData = JsonUtility.ToJson(new TransferData()
+            {
+                toAccount = toAccount.text,
+                password = this.pin.text,
+                amount = double.Parse(amount.text)
+            });
 
             UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/transferPoints");
-            www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+            www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
             www.downloadHandler = new DownloadHandlerBuffer();
             www.method = "POST";
             www.useHttpContinue = false;
@@ -49,7 +60,7 @@ public class PointsTransferScreen : MonoBehaviour
             {
 
                 Debug.Log(www.error);
-                status.text = www.error;
+                status.text = www.error ?? "Points Not Transferred";
             }
             else
             {
@@ -59,6 +70,7 @@ public class PointsTransferScreen : MonoBehaviour
                 // uses the server value.
                 StartCoroutine(dashboardNav.GetUserBal(PersistanceManagerScript.Instance.user_session));
             }
+            www.Dispose();
         }
         else
         {

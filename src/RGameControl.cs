@@ -270,7 +270,7 @@ public class RGameControl : MonoBehaviour
                {
                    if (res == null)
                    {
-                       MessageDisplay.text = $"BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE : {scoreD.text}";
+                       MessageDisplay.text = $"BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE : {bal}";
                        betRollBack();
                    }
                    else
@@ -403,7 +403,7 @@ public class RGameControl : MonoBehaviour
     public void Update()
     {
         int t = (int)mt.myCoolTimer;
-        RtimerDisplay.text = "00:" + t + "";
+        RtimerDisplay.text = "00:" + t.ToString("00");
 
         //while result
         if (t > 54)

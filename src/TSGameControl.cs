@@ -1528,7 +1528,7 @@ public class TSGameControl : MonoBehaviour
 	/// </summary>
 	public void OnGUI()
 	{
-		TStimerDisplay.text = "00:" + (int)mt.myCoolTimer;
+		TStimerDisplay.text = "00:" + ((int)mt.myCoolTimer).ToString("00");
 		balanceD.text = balance.ToString();
 		scoreD.text = (bal - balance).ToString();
 	}
@@ -1593,7 +1593,7 @@ public class TSGameControl : MonoBehaviour
 				PlayerPrefs.SetString("points", PreP[0][0]["points"].Value);
 				PlayerPrefs.SetString("tempBal", PreP[0][0]["tempBal"].Value);
 				PlayerPrefs.SetString("winnerTS", PreP[0][0]["winnerTS"].Value);
-				success?.Invoke((string)PreP);
+				success?.Invoke(www.downloadHandler.text);
 			}
 		}
 	}

@@ -21,9 +21,14 @@ public class TSLast10Data : MonoBehaviour
     public void Start ()
 	{
         // The value under "ltTS" is split on single spaces and only the first five tokens are
-        // used. Each token must be 0 to 11, or the field lookup finds nothing.
+        // used. Each token must be 0 to 11, or the field lookup finds nothing. Until five are
+        // stored the images are left as they are.
         dataHold = PlayerPrefs.GetString("ltTS");
         string[] holdData = dataHold.Split(' ');
+        if (holdData.Length < 5)
+        {
+            return;
+        }
 
         string name = "s" + holdData[0];
         m1.sprite = (Sprite)this.GetType().GetField(name).GetValue(this);

@@ -28,9 +28,8 @@ public class UpdateCheck : MonoBehaviour {
             else
             {
                 OnlineVersion = www.downloadHandler.text;
-                // Versions are compared as floats, not as dotted numbers. For example, "1.10"
-                // parses as 1.1, which is lower than "1.9".
-                if (OnlineVersion != string.Empty && float.Parse(OnlineVersion) <= float.Parse(gameVersion))
+                // Versions are compared as dotted numbers, so "1.10" is higher than "1.9".
+                if (OnlineVersion != string.Empty && new System.Version(OnlineVersion) <= new System.Version(gameVersion))
                 {
                     Debug.Log("Version Check Pass:Online:" + OnlineVersion + " Game:" + gameVersion);
                     CheckUpdate.SetActive(false);

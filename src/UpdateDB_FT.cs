@@ -59,9 +59,7 @@ public class UpdateDB_FT : MonoBehaviour
         Debug.Log(jsonData);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/ft/bet");
-        // ASCII encoding turns any non-ASCII character in the JSON, such as one in a user name,
-        // into '?'.
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.SetRequestHeader("Content-Type", "application/json");
@@ -96,6 +94,7 @@ public class UpdateDB_FT : MonoBehaviour
             PlayerPrefs.SetString("FTon9", on9);
             success?.Invoke(www.downloadHandler.text);
         }
+        www.Dispose();
     }
 
    
@@ -113,7 +112,7 @@ public class UpdateDB_FT : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/upd_ft");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
 
@@ -122,6 +121,7 @@ public class UpdateDB_FT : MonoBehaviour
         www.SetRequestHeader("Content-Type", "application/json");
         www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type + ' ' + PersistanceManagerScript.headerToken);
         yield return www.SendWebRequest();
+        www.Dispose();
     }
 
     /// <summary>
@@ -139,7 +139,7 @@ public class UpdateDB_FT : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/ft/winn");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
 
@@ -158,5 +158,6 @@ public class UpdateDB_FT : MonoBehaviour
         {
             success?.Invoke(www.downloadHandler.text);
         }
+        www.Dispose();
     }
 }

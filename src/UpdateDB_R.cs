@@ -89,7 +89,7 @@ public class UpdateDB_R : MonoBehaviour
         Debug.Log(jsonData);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/r/bet");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.SetRequestHeader("Content-Type", "application/json");
@@ -149,6 +149,7 @@ public class UpdateDB_R : MonoBehaviour
             PlayerPrefs.SetString("on36", on36);
             success?.Invoke(www.downloadHandler.text);
         }
+        www.Dispose();
     }
     
     /// <summary>
@@ -164,11 +165,10 @@ public class UpdateDB_R : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
         Dictionary<string, string> headers = new Dictionary<string, string>();
         headers.Add("Content-Type", "application/json");
-        var data = Encoding.ASCII.GetBytes(jsonData.ToCharArray());
+        var data = Encoding.UTF8.GetBytes(jsonData.ToCharArray());
 
-        // This URL is built by plain concatenation with the user name, and no separator is added
-        // after ConfigLoader.URL.
-        WWW www = new WWW(ConfigLoader.URL +"restTesting/public/index.php/api/users/" + uname + "/upd_r", data, headers);
+        // This URL is built by plain concatenation with the user name.
+        WWW www = new WWW(ConfigLoader.URL +"/restTesting/public/index.php/api/users/" + uname + "/upd_r", data, headers);
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ public class UpdateDB_R : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/r/winn");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.useHttpContinue = false;
@@ -208,5 +208,6 @@ public class UpdateDB_R : MonoBehaviour
             Debug.Log(www.downloadHandler.text);
             success?.Invoke(www.downloadHandler.text);
         }
+        www.Dispose();
     }
 }

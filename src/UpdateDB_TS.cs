@@ -57,7 +57,7 @@ public class UpdateDB_TS : MonoBehaviour
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/ts/bet");
 
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.SetRequestHeader("Content-Type", "application/json");
@@ -93,6 +93,7 @@ public class UpdateDB_TS : MonoBehaviour
             PlayerPrefs.SetString("FTon11", on11);
             success?.Invoke(www.downloadHandler.text);
         }
+        www.Dispose();
     }
   
     /// <summary>
@@ -109,7 +110,7 @@ public class UpdateDB_TS : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
         
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/upd_ts");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.useHttpContinue = false;
@@ -118,6 +119,7 @@ public class UpdateDB_TS : MonoBehaviour
         www.SetRequestHeader("Content-Type", "application/json");
         www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type + ' ' + PersistanceManagerScript.headerToken);
         yield return www.SendWebRequest();
+        www.Dispose();
     }
 
 
@@ -134,7 +136,7 @@ public class UpdateDB_TS : MonoBehaviour
 
         // This endpoint has no game prefix, unlike "/ft/winn" and "/r/winn".
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/winn");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.ASCII.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.useHttpContinue = false;
@@ -154,6 +156,7 @@ public class UpdateDB_TS : MonoBehaviour
         {
             success?.Invoke(www.downloadHandler.text);
         }
+        www.Dispose();
     }
 
 }

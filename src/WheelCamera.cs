@@ -66,6 +66,7 @@ public class WheelCamera : MonoBehaviour
             transform.localRotation = Quaternion.Lerp(fromAngle, toAngle, t);
             yield return null;
         }
+        transform.localRotation = toAngle;
     }
 
     private IEnumerator cameraOriginalPosition()

@@ -50,9 +50,12 @@ public class AnimationTests
         using var host = new Host();
         host.Login();
         var ft = host.Find("DashboardNav.FT").GetComponent<Button>();
+        var ts = host.Find("DashboardNav.TS").GetComponent<Button>();
+        ft.GetComponent<OnHover4>().b2 = ts;                        // OnHover4's buttons may be others
         host.Do("hover DashboardNav.FT");
         Assert.Equal("star1", ft.image.overrideSprite.name);      // DashboardHover
         Assert.Equal(new Color(0, 0, 0, 1), ft.image.color);      // OnHover4
+        Assert.Equal(new Color(0, 0, 0, 1), ts.image.color);
         host.Do("leave DashboardNav.FT");
         Assert.Equal("star2", ft.image.overrideSprite.name);
         var r = host.Find("DashboardNav.R").GetComponent<Button>();

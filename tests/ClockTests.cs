@@ -34,6 +34,18 @@ public class ClockTests
     }
 
     [Fact]
+    public void NewTitlisClockStartsWhenItsFirstSyncFailsAndARetrySucceeds()
+    {
+        using var host = new Host(secondsLeft: 40);
+        host.Login();
+        int syncs = 0;
+        host.Answer = path => path == "/time" && syncs++ == 0 ? 500 : null;
+        host.Do("scene 5", "wait 1");
+        Assert.Equal(2, syncs);
+        ShowsServerSecond(host, "timer");
+    }
+
+    [Fact]
     public void TimerCountsDownResyncsOnceARoundAtThirtyAndWrapsTo60()
     {
         using var host = new Host(secondsLeft: 40);

@@ -83,6 +83,20 @@ public class FunTargetTests
     }
 
     [Fact]
+    public void PrevBetInASceneOpenedAgainWithTheAcceptedStakesStaysWithinTheBalance()
+    {
+        using var host = new Host(secondsLeft: 40);
+        host.Draws["ft"] = "1";
+        host.Open(3);
+        host.Do("click buttonChip500", "click b3", "click buttonChip100", "click b7", "click BetOkBtn", "wait 0.3");
+        host.Do("click exit", "wait 0.3", "scene 3", "wait 0.3");      // the accepted stakes come back
+        host.WaitForSecond(50);                                        // lost: 400 left
+        host.Do("click PrevBetBtn");
+        Assert.All(Stakes(host), s => Assert.Equal("", s));
+        Assert.Equal("400", host.Text("scoreD"));
+    }
+
+    [Fact]
     public void ABetTheServerRefusesRollsBackThePointsAndTheStakes()
     {
         using var host = new Host(secondsLeft: 40);

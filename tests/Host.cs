@@ -24,6 +24,7 @@ public sealed class Host : IDisposable
     public readonly Dictionary<string, string> Draws = new Dictionary<string, string> { ["ft"] = "3", ["ts"] = "5", ["r"] = "17" };
     public readonly List<string> Log = new List<string>();
     public readonly List<string> Requests = new List<string>();   // "POST /ts/bet", as the server got them
+    public Func<string, int?> Answer = path => null;               // a status to answer a path with, with no body, instead of the server
     readonly WebApplication server;
     readonly string dir;
 
@@ -32,7 +33,13 @@ public sealed class Host : IDisposable
     {
         Clock = 60 * 1000 + 60 - secondsLeft;
         server = GameServerApp.Build(new[] { "--urls", "http://127.0.0.1:0", "--version", version }, () => Clock, g => Draws[g]);
-        server.Use((c, next) => { lock (Requests) Requests.Add(c.Request.Method + " " + c.Request.Path); return next(); });
+        server.Use((c, next) =>
+        {
+            lock (Requests) Requests.Add(c.Request.Method + " " + c.Request.Path);
+            if (Answer(c.Request.Path) is not int status) return next();
+            c.Response.StatusCode = status;
+            return System.Threading.Tasks.Task.CompletedTask;
+        });
         server.StartAsync().Wait();
         dir = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(dir, "Config.xml"), "<config><URL>" + GameServerApp.Address(server) + "</URL></config>");

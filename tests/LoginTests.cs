@@ -67,6 +67,7 @@ public class LoginTests
         Assert.Equal(0, Engine.ActiveSceneIndex);
         Assert.False(Engine.QuitRequested); // the key's release does not reach Login's Escape
         Assert.Equal("0", SessionOf(token));
+        Assert.Null(PersistanceManagerScript.headerToken);         // the logout's answer cleared the stored token
 
         host.Login();
         token = PersistanceManagerScript.headerToken;

@@ -38,6 +38,28 @@ public class NetworkTests
         Assert.NotEqual(PlayerPrefs.GetString("w_a_ft"), PlayerPrefs.GetString("w_a_r"));
         Assert.Equal(float.Parse(PlayerPrefs.GetString("w_a_r")), game.sr1.transform.eulerAngles.z, 0.01);
         Assert.Equal(float.Parse(PlayerPrefs.GetString("b_a_r")), game.mr.transform.eulerAngles.y, 0.01);
+        string answer = null;
+        var prefs = host.Find("PlayerPrefs_R").GetComponent<PlayerPrefs_R>();
+        prefs.StartCoroutine(prefs.GetUserBal("", res => answer = res));
+        host.Frame();
+        Assert.Contains("\"points\":\"1000\"", answer);          // the resync's balance callback gets the answer
+    }
+
+    [Fact]
+    public void TitliSoratsResyncTriesAgainWhileTheServerAnswersWithNoBody()
+    {
+        using var host = new Host(secondsLeft: 40);
+        host.Open(4);
+        host.Do("wait 3", "offline", "wait 0.5");
+        foreach (var blank in new[] { "/ts/lt", "/ts/game" })
+        {
+            host.Answer = path => path == blank ? 200 : null;
+            host.Do("online", "wait 1");
+            Assert.True(Shown(host, "networkPopup"), blank);
+        }
+        host.Answer = path => null;
+        host.Do("wait 1");
+        Assert.False(Shown(host, "networkPopup"));
     }
 
     [Fact]
@@ -55,6 +77,7 @@ public class NetworkTests
         PlayerPrefs.SetString("ltTS", "");             // Titli Sorat opens before its last results are stored
         host.Do("click exit", "wait 0.3", "scene 4", "wait 0.5");
         Assert.True(Shown(host, "dataPopup"));
+        Assert.False(host.Logged("NullReferenceException"));   // TSLast10Data waits for five results
         host.WaitForSecond(53);                        // the round's results are loaded
         host.Frame();
         Assert.False(Shown(host, "dataPopup"));

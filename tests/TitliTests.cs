@@ -90,7 +90,7 @@ public class TitliTests
         while (SyncManager.Instance.timer > 10.5) { host.Frame(); colors.Add(clock.color.ToString()); }
         Assert.Equal(2, colors.Count);
         host.Do("wait 1");
-        Assert.Equal(("BET ACCEPTED", "00:9"), (host.Text("message"), host.Text("timer")));
+        Assert.Equal(("BET ACCEPTED", "00:09"), (host.Text("message"), host.Text("timer")));
         host.WaitForSecond(54);
         host.Frame();
         Assert.Equal(270f, host.Find("SpinWheel").transform.eulerAngles.z, 1f);
@@ -126,7 +126,8 @@ public class TitliTests
         Assert.Equal(1, Sent(host, "/ts/bet"));
     }
 
-    // With winnings waiting a click is refused; after Take, Prev repeats the last bet; a bet the server refuses is given back.
+    // With winnings waiting a click is refused; after Take, Prev gives back the stakes on the table and repeats the last bet;
+    // a bet the server refuses is given back.
     [Fact]
     public void NewTitliRefusesBetsWhileWinningsWaitRepeatsPrevAndReversesARefusedBet()
     {
@@ -138,11 +139,11 @@ public class TitliTests
         host.Frame();
         host.Do("click bet4");
         Assert.Equal(("Please TAKE to bet again", "1", "10"), (host.Text("message"), host.Text("bet4"), host.Text("winner")));
-        host.Do("key Space", "wait 0.5", "key LeftControl");
+        host.Do("key Space", "wait 0.5", "click bet4", "key LeftControl");
         Assert.Equal(("1", "1008"), (host.Text("bet4"), host.Text("score")));
         host.WaitForSecond(12);
         host.Clock += 6;
         host.WaitForSecond(9);
-        Assert.Equal(("BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE: 1008", "1009", "0"), (host.Text("message"), host.Text("score"), host.Text("bet")));
+        Assert.Equal(("BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE: 1009", "1009", "0"), (host.Text("message"), host.Text("score"), host.Text("bet")));
     }
 }

@@ -23,8 +23,8 @@ namespace SimpleJSON
 		public virtual JSONNode this[string key] => Missing;
 		public virtual JSONNode this[int index] => Missing;
 		public virtual int Count => 0;
-		// Strings unquoted, numbers and booleans as written, objects and arrays as their JSON text.
-		public abstract string Value { get; }
+		// Strings unquoted, numbers and booleans as written; objects and arrays have no value ("").
+		public virtual string Value => "";
 
 		public double AsDouble => double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : 0;
 		public float AsFloat => (float)AsDouble;
@@ -53,11 +53,9 @@ namespace SimpleJSON
 	public class JSONObject : JSONNode
 	{
 		readonly List<KeyValuePair<string, JSONNode>> members = new List<KeyValuePair<string, JSONNode>>();
-		readonly string text;
 
 		internal JSONObject(JsonElement e)
 		{
-			text = e.GetRawText();
 			foreach (JsonProperty p in e.EnumerateObject()) members.Add(new KeyValuePair<string, JSONNode>(p.Name, From(p.Value)));
 		}
 
@@ -72,23 +70,19 @@ namespace SimpleJSON
 		// The n-th member's value in document order.
 		public override JSONNode this[int index] => index >= 0 && index < members.Count ? members[index].Value : Missing;
 		public override int Count => members.Count;
-		public override string Value => text;
 	}
 
 	public class JSONArray : JSONNode
 	{
 		readonly List<JSONNode> items = new List<JSONNode>();
-		readonly string text;
 
 		internal JSONArray(JsonElement e)
 		{
-			text = e.GetRawText();
 			foreach (JsonElement item in e.EnumerateArray()) items.Add(From(item));
 		}
 
 		public override JSONNode this[int index] => index >= 0 && index < items.Count ? items[index] : Missing;
 		public override int Count => items.Count;
-		public override string Value => text;
 	}
 
 	// A string, number or boolean.
@@ -101,6 +95,5 @@ namespace SimpleJSON
 
 	sealed class JSONMissing : JSONNode
 	{
-		public override string Value => "";
 	}
 }
