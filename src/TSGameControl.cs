@@ -1569,8 +1569,8 @@ public class TSGameControl : MonoBehaviour
 
 	/// <summary>
 	/// On success it writes "points", "tempBal" and "winnerTS" from the first element of the first
-	/// element of the response. On any network or HTTP error the callback gets null and PlayerPrefs
-	/// are left unchanged.
+	/// element of the response. On any network or HTTP error or a blank body the callback gets null
+	/// and PlayerPrefs are left unchanged.
 	/// </summary>
 	public IEnumerator GetUserBal(string username, System.Action<string> success)
 	{
@@ -1581,7 +1581,7 @@ public class TSGameControl : MonoBehaviour
 			www.useHttpContinue = false;
 			yield return www.SendWebRequest();
 
-			if (www.isNetworkError || www.isHttpError)
+			if (www.isNetworkError || www.isHttpError || string.IsNullOrWhiteSpace(www.downloadHandler.text))
 			{
 				Debug.Log(www.error);
 				success?.Invoke(null);

@@ -51,7 +51,7 @@ public class NetworkTests
         using var host = new Host(secondsLeft: 40);
         host.Open(4);
         host.Do("wait 3", "offline", "wait 0.5");
-        foreach (var blank in new[] { "/ts/lt", "/ts/game" })
+        foreach (var blank in new[] { "/ts/lt", "/ts/game", "/bal" })
         {
             host.Answer = path => path == blank ? 200 : null;
             host.Do("online", "wait 1");
