@@ -42,6 +42,7 @@ public class NetworkTests
         var prefs = host.Find("PlayerPrefs_R").GetComponent<PlayerPrefs_R>();
         prefs.StartCoroutine(prefs.GetUserBal("", res => answer = res));
         host.Frame();
+        host.Frame();
         Assert.Contains("\"points\":\"1000\"", answer);          // the resync's balance callback gets the answer
     }
 
