@@ -6,13 +6,13 @@ public class FTBetButtonHandler : MonoBehaviour, IPointerClickHandler
 {
     public int betButtonId;
 
-    private Button b;
+    private Button button;
 
     private FTGameControl gameControl;
 
     private void Awake()
     {
-        b = GetComponent<Button>();
+        button = GetComponent<Button>();
         gameControl = FindObjectOfType<FTGameControl>();
     }
 
@@ -26,7 +26,7 @@ public class FTBetButtonHandler : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (b.IsInteractable())
+        if (button.IsInteractable())
         {
             // A right click is passed as true, any other button as false.
             gameControl.LoadOnBet(betButtonId, eventData.button == PointerEventData.InputButton.Right);
