@@ -124,7 +124,7 @@ public class FTGameControl : MonoBehaviour
     public void LoadCycle()
     {
         Bal = PlayerPrefs.GetString("points");
-        bal = System.Double.Parse(Bal);
+        bal = double.Parse(Bal);
         scoreD.text = bal + "";
 
 
@@ -135,7 +135,7 @@ public class FTGameControl : MonoBehaviour
         {
             Win = PlayerPrefs.GetString("winnerFT");
         }
-        win = System.Double.Parse(Win);
+        win = double.Parse(Win);
 
         winnerD.text = win + "";
         lastD.text = PlayerPrefs.GetString("ltFT");
@@ -561,7 +561,7 @@ public class FTGameControl : MonoBehaviour
                     // The winnings come from the stored "winnerFT", not from the text shown, and
                     // both winner keys are reset to "0".
                     string tempAmount = PlayerPrefs.GetString("winnerFT");
-                    bal = bal + System.Int32.Parse(tempAmount);
+                    bal = bal + int.Parse(tempAmount);
                     win = 0;
                     scoreD.text = bal + "";
                     winnerD.text = win + "";
@@ -1424,7 +1424,7 @@ public class FTGameControl : MonoBehaviour
     {        
         WheelResult = int.Parse(PlayerPrefs.GetString("res_ft"));
         print(WheelResult);
-        newWinner = System.Double.Parse(PlayerPrefs.GetString("new_winnerFT"));
+        newWinner = double.Parse(PlayerPrefs.GetString("new_winnerFT"));
 
         if (newWinner > 0)
         {
@@ -1538,7 +1538,7 @@ public class FTGameControl : MonoBehaviour
     /// On success, it copies points, tempBal and winnerFT from the first record into PlayerPrefs
     /// before calling back. On failure, the callback gets null.
     /// </summary>
-    public IEnumerator GetUserBal(string username, System.Action<string> success)
+    public IEnumerator GetUserBal(string username, Action<string> success)
     {
         using (UnityWebRequest www = UnityWebRequest.Get(ConfigLoader.URL + "/bal"))
         {

@@ -59,7 +59,7 @@ public class UpdateDB_FT : MonoBehaviour
         Debug.Log(jsonData);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/ft/bet");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.SetRequestHeader("Content-Type", "application/json");
@@ -112,7 +112,7 @@ public class UpdateDB_FT : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/upd_ft");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
 
@@ -139,7 +139,7 @@ public class UpdateDB_FT : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/ft/winn");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
 
