@@ -19,13 +19,13 @@ public class FTGameControl : MonoBehaviour
 
     #region CoroutineStore
     private Coroutine c1;
-    private Coroutine c2;
+    private Coroutine loginCheckCoroutine;
     private Coroutine c3;
     private Coroutine c4;
     private Coroutine c5;
     private Coroutine c6;
     private Coroutine c7;
-    private Coroutine c8;
+    private Coroutine takeCoroutine;
     #endregion
     public int happen1 =0;
     public double c_balance = 0;
@@ -546,9 +546,9 @@ public class FTGameControl : MonoBehaviour
     {
         if (takeValue == 0)
         {
-            if (c8 != null)
-                StopCoroutine(c8);
-            c8 = StartCoroutine(ins.UpdateUserInfo(u_name, (res) =>
+            if (takeCoroutine != null)
+                StopCoroutine(takeCoroutine);
+            takeCoroutine = StartCoroutine(ins.UpdateUserInfo(u_name, (res) =>
             {
                 if(res != null)
                 {
@@ -685,9 +685,9 @@ public class FTGameControl : MonoBehaviour
 
     public void login_C()
     {
-        if (c2 != null)
-            StopCoroutine(c2);
-        c2 = StartCoroutine(LoginCheck(u_name));
+        if (loginCheckCoroutine != null)
+            StopCoroutine(loginCheckCoroutine);
+        loginCheckCoroutine = StartCoroutine(LoginCheck(u_name));
     }
 
     /// <summary>
@@ -1333,8 +1333,8 @@ public class FTGameControl : MonoBehaviour
             // onlineUpd is cleared again at second 10.
             if (onlineUpd == 0)
             {
-                if (c8 != null)
-                    StopCoroutine(c8);                
+                if (takeCoroutine != null)
+                    StopCoroutine(takeCoroutine);                
                 onlineUpd = 1;
             }            
         }
