@@ -260,17 +260,17 @@ public class FTGameControl : MonoBehaviour
     /// </summary>
     private void highlightChip(double value)
     {
-        Button tempButton;
+        Button chipButton;
         for(int i = 0; i < chipsKey.Length; i++)
         {
-            tempButton = (Button) GetType().GetField("buttonChip" + chipsKey[i], BindingFlags.Instance | BindingFlags.Public).GetValue(this);
+            chipButton = (Button) GetType().GetField("buttonChip" + chipsKey[i], BindingFlags.Instance | BindingFlags.Public).GetValue(this);
             if (chipsKey[i] == value)
             {
-                tempButton.image.sprite = (Sprite)GetType().GetField("achips" + chipsKey[i], BindingFlags.Instance | BindingFlags.Public).GetValue(this);
+                chipButton.image.sprite = (Sprite)GetType().GetField("achips" + chipsKey[i], BindingFlags.Instance | BindingFlags.Public).GetValue(this);
             }
             else
             {
-                tempButton.image.sprite = (Sprite)GetType().GetField("dchips" + chipsKey[i], BindingFlags.Instance | BindingFlags.Public).GetValue(this);
+                chipButton.image.sprite = (Sprite)GetType().GetField("dchips" + chipsKey[i], BindingFlags.Instance | BindingFlags.Public).GetValue(this);
             }
 
         }
@@ -560,8 +560,7 @@ public class FTGameControl : MonoBehaviour
 
                     // The winnings come from the stored "winnerFT", not from the text shown, and
                     // both winner keys are reset to "0".
-                    string tempAmount = PlayerPrefs.GetString("winnerFT");
-                    bal = bal + int.Parse(tempAmount);
+                    bal = bal + int.Parse(PlayerPrefs.GetString("winnerFT"));
                     win = 0;
                     scoreD.text = bal + "";
                     winnerD.text = win + "";
@@ -668,8 +667,7 @@ public class FTGameControl : MonoBehaviour
             }
             else
             {
-                    string response = www.downloadHandler.text;
-                    JSONObject statusData = (JSONObject)JSON.Parse(response);
+                    JSONObject statusData = (JSONObject)JSON.Parse(www.downloadHandler.text);
                         
                 if (statusData[0][0]["status"].Value == "0")
                 {
@@ -1377,8 +1375,7 @@ public class FTGameControl : MonoBehaviour
                    // the balance from before staking, and the stakes on screen are cleared.
                    if (res == null)
                    {                     
-                       var balance = bal;
-                       MessageDisplay.text = $"BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE : {balance}";
+                       MessageDisplay.text = $"BET NOT ACCEPTED.BALANCE REVERSE.PREVIOUS BALANCE : {bal}";
                        betRollBack();
                        StartCoroutine(blinkDisplay(5));
                    }
@@ -1607,14 +1604,14 @@ public class FTGameControl : MonoBehaviour
     /// </summary>
     private void DisplayBet()
     {
-        double temp = 0;
+        double total = 0;
         for (int i = 0; i < SyncManager.Instance.ftCHolding.Length; i++)
         {
-            temp = temp + SyncManager.Instance.ftCHolding[i];
+            total = total + SyncManager.Instance.ftCHolding[i];
             on[i].text = SyncManager.Instance.ftCHolding[i] == 0 ? string.Empty : $"{SyncManager.Instance.ftCHolding[i]}";
         }
-        balanceD.text = $"{temp}";
-        c_balance = temp;
-        balance = temp;
+        balanceD.text = $"{total}";
+        c_balance = total;
+        balance = total;
     }
 }
