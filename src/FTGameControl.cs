@@ -299,7 +299,7 @@ public class FTGameControl : MonoBehaviour
     {
         if(AmountBetLoader != 10)
         {
-            hightlightChip10();
+            highlightChip10();
         }
         AmountBetLoader = 10 * trashMultiplier;
         Debug.Log(AmountBetLoader);
@@ -308,7 +308,7 @@ public class FTGameControl : MonoBehaviour
     {
         if(AmountBetLoader != 50)
         {
-            hightlightChip50();
+            highlightChip50();
         }
         AmountBetLoader = 50 * trashMultiplier; 
         Debug.Log(AmountBetLoader);
@@ -317,7 +317,7 @@ public class FTGameControl : MonoBehaviour
     {
         if(AmountBetLoader != 100)
         {
-            hightlightChip100();
+            highlightChip100();
         }
         AmountBetLoader = 100 * trashMultiplier;
         Debug.Log(AmountBetLoader);
@@ -326,7 +326,7 @@ public class FTGameControl : MonoBehaviour
     {
         if(AmountBetLoader != 500)
         {
-            hightlightChip500();
+            highlightChip500();
         }
         AmountBetLoader = 500 * trashMultiplier;
         Debug.Log(AmountBetLoader);
@@ -335,7 +335,7 @@ public class FTGameControl : MonoBehaviour
     {
         if(AmountBetLoader != 1000)
         {
-            hightlightChip1000();
+            highlightChip1000();
         }
         AmountBetLoader = 1000 * trashMultiplier;
         Debug.Log(AmountBetLoader);
@@ -344,7 +344,7 @@ public class FTGameControl : MonoBehaviour
     {
         if(AmountBetLoader != 5000)
         {
-            hightlightChip5000();
+            highlightChip5000();
         }
         AmountBetLoader = 5000 * trashMultiplier;
         Debug.Log(AmountBetLoader);
@@ -784,7 +784,7 @@ public class FTGameControl : MonoBehaviour
         buttonChip5000.image.sprite = dchips5000;
     }
 
-    private void hightlightChip10()
+    private void highlightChip10()
     {
         buttonChip1.image.sprite = dchips1;
         buttonChip5.image.sprite = dchips5;
@@ -796,7 +796,7 @@ public class FTGameControl : MonoBehaviour
         buttonChip5000.image.sprite = dchips5000;
     }
 
-    private void hightlightChip50()
+    private void highlightChip50()
     {
         buttonChip1.image.sprite = dchips1;
         buttonChip5.image.sprite = dchips5;
@@ -808,7 +808,7 @@ public class FTGameControl : MonoBehaviour
         buttonChip5000.image.sprite = dchips5000;
     }
 
-    private void hightlightChip100()
+    private void highlightChip100()
     {
         buttonChip1.image.sprite = dchips1;
         buttonChip5.image.sprite = dchips5;
@@ -820,7 +820,7 @@ public class FTGameControl : MonoBehaviour
         buttonChip5000.image.sprite = dchips5000;
     }
 
-    private void hightlightChip500()
+    private void highlightChip500()
     {
         buttonChip1.image.sprite = dchips1;
         buttonChip5.image.sprite = dchips5;
@@ -832,7 +832,7 @@ public class FTGameControl : MonoBehaviour
         buttonChip5000.image.sprite = dchips5000;
     }
 
-    private void hightlightChip1000()
+    private void highlightChip1000()
     {
         buttonChip1.image.sprite = dchips1;
         buttonChip5.image.sprite = dchips5;
@@ -844,7 +844,7 @@ public class FTGameControl : MonoBehaviour
         buttonChip5000.image.sprite = dchips5000;
     }
 
-    private void hightlightChip5000()
+    private void highlightChip5000()
     {
         buttonChip1.image.sprite = dchips1;
         buttonChip5.image.sprite = dchips5;
@@ -890,32 +890,32 @@ public class FTGameControl : MonoBehaviour
                 chips5();
             } else if(AmountBetLoader == 5)
             {
-                hightlightChip10();
+                highlightChip10();
                 chips10();
             } else if(AmountBetLoader == 10)
             {
-                hightlightChip50();
+                highlightChip50();
                 chips50();
             } else if(AmountBetLoader == 50)
             {
-                hightlightChip100();
+                highlightChip100();
                 chips100();
             }
             else if(AmountBetLoader == 100)
             {
-                hightlightChip500();
+                highlightChip500();
                 chips500();
             } else if(AmountBetLoader == 500)
             {
-                hightlightChip1000();
+                highlightChip1000();
                 chips1000();
             } else if(AmountBetLoader == 1000)
             {
-                hightlightChip5000();
+                highlightChip5000();
                 chips5000();
             } else if(AmountBetLoader == 5000)
             {
-                hightlightChip5000();
+                highlightChip5000();
                 chips5000();
             }
             
