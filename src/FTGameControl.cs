@@ -1200,9 +1200,9 @@ public class FTGameControl : MonoBehaviour
             ExitGame();
         }
 
-        // -1 is Unity's SleepTimeout.NeverSleep. It is set again every frame so the screen never
+        // The timeout is set again every frame so the screen never
         // dims during a round.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         setBetOkText();
 
         //solves cant bet issue
