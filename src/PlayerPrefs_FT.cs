@@ -45,8 +45,7 @@ public class PlayerPrefs_FT : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getDetailsOnline(string username, Action<string> success)
     {
-        var gDetails = ConfigLoader.URL + "/ft/game";
-        using (UnityWebRequest www = UnityWebRequest.Get(gDetails)){
+        using (UnityWebRequest www = UnityWebRequest.Get(ConfigLoader.URL + "/ft/game")){
             Debug.Log("Getting details of game:" + mt.myCoolTimer.ToString());
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+ PersistanceManagerScript.headerToken);
             // A 5 second timeout applies. Network errors, HTTP errors and blank bodies all call
@@ -84,8 +83,7 @@ public class PlayerPrefs_FT : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getLast(string username, Action<string> success)
     {
-        var gDetails = ConfigLoader.URL + "/ft/lt";
-        using (UnityWebRequest www = UnityWebRequest.Get(gDetails))
+        using (UnityWebRequest www = UnityWebRequest.Get(ConfigLoader.URL + "/ft/lt"))
         {
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+ PersistanceManagerScript.headerToken);
             www.timeout = 5;
