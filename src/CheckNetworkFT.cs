@@ -79,8 +79,8 @@ public class CheckNetworkFT : MonoBehaviour
                     { 
                         fTGameControl.lastD.text = PlayerPrefs.GetString("ltFT");
                         fTGameControl.Wheel_Ball( float.Parse(PlayerPrefs.GetString("b_a_ft")), float.Parse(PlayerPrefs.GetString("w_a_ft")));
-                        StartCoroutine(fTGameControl.GetUserBal(username, (r) => {
-                            if (r != null)
+                        StartCoroutine(fTGameControl.GetUserBal(username, (balanceResponse) => {
+                            if (balanceResponse != null)
                             {
                                 fTGameControl.LoadCycle();
                                 fTGameControl.ClearBet();
