@@ -50,10 +50,10 @@ public class ResultBlinkFT : MonoBehaviour {
 		// The cast truncates, so the window is 11 to 53 in whole seconds; outside it the cell
 		// keeps whichever sprite it last had.
 		if ((int)mt.myCoolTimer < 54 && (int)mt.myCoolTimer > 10) {
-			string temp= PlayerPrefs.GetString("res_ft");
+			string result= PlayerPrefs.GetString("res_ft");
 			// Only the strings "0" to "9" match; any other stored value, including an empty one,
 			// makes no cell blink.
-			if(temp == "0"){
+			if(result == "0"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					// The swap only happens when the override sprite is already dn0 or an0; any
@@ -68,7 +68,7 @@ public class ResultBlinkFT : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "1"){
+			else if(result == "1"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b1.image.overrideSprite == dn1) {
@@ -82,7 +82,7 @@ public class ResultBlinkFT : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "2"){
+			else if(result == "2"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b2.image.overrideSprite == dn2) {
@@ -95,7 +95,7 @@ public class ResultBlinkFT : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "3"){
+			else if(result == "3"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b3.image.overrideSprite == dn3) {
@@ -109,7 +109,7 @@ public class ResultBlinkFT : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "4"){
+			else if(result == "4"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b4.image.overrideSprite == dn4) {
@@ -123,7 +123,7 @@ public class ResultBlinkFT : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "5"){
+			else if(result == "5"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b5.image.overrideSprite == dn5) {
@@ -136,7 +136,7 @@ public class ResultBlinkFT : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "6"){
+			else if(result == "6"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b6.image.overrideSprite == dn6) {
@@ -149,7 +149,7 @@ public class ResultBlinkFT : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "7"){
+			else if(result == "7"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b7.image.overrideSprite == dn7) {
@@ -163,7 +163,7 @@ public class ResultBlinkFT : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "8"){
+			else if(result == "8"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b8.image.overrideSprite == dn8) {
@@ -177,7 +177,7 @@ public class ResultBlinkFT : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "9"){
+			else if(result == "9"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b9.image.overrideSprite == dn9) {
