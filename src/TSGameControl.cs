@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 public class TSGameControl : MonoBehaviour
 {
-	Coroutine c1, c2, c3, c4, c5, c6, c7, c8;
+	Coroutine c1, loginCheckCoroutine, c3, gameDetailsCoroutine, lastResultsCoroutine, c6, c7, takeWinningsCoroutine;
 	[HideInInspector]
 	public int betOnNum0;
 	[HideInInspector]
@@ -718,9 +718,9 @@ public class TSGameControl : MonoBehaviour
 	{
 		if (takeValue == 0)
 		{
-			if (c8 != null)
-				StopCoroutine(c8);
-			c8 = StartCoroutine(ins.UpdateUserInfo(u_name, (res) =>
+			if (takeWinningsCoroutine != null)
+				StopCoroutine(takeWinningsCoroutine);
+			takeWinningsCoroutine = StartCoroutine(ins.UpdateUserInfo(u_name, (res) =>
 			{
 				if (res != null)
 				{
@@ -889,9 +889,9 @@ public class TSGameControl : MonoBehaviour
 	public void login_C()
 	{
 
-		if (c2 != null)
-			StopCoroutine(c2);
-		c2 = StartCoroutine(LoginCheck(u_name));
+		if (loginCheckCoroutine != null)
+			StopCoroutine(loginCheckCoroutine);
+		loginCheckCoroutine = StartCoroutine(LoginCheck(u_name));
 	}
 
 	/// <summary>
@@ -1290,14 +1290,15 @@ public class TSGameControl : MonoBehaviour
 		if ((int)mt.myCoolTimer == 1 && GotRes == 1)
 		{
 			// The stop runs when either handle is set, and StopCoroutine is given both, so it
-			// relies on c4 and c5 always being assigned together, as they are just below.
-			if (c4 != null || c5 != null)
+			// relies on gameDetailsCoroutine and lastResultsCoroutine always being assigned
+			// together, as they are just below.
+			if (gameDetailsCoroutine != null || lastResultsCoroutine != null)
 			{
-				StopCoroutine(c4);
-				StopCoroutine(c5);
+				StopCoroutine(gameDetailsCoroutine);
+				StopCoroutine(lastResultsCoroutine);
 			}
 
-			c4 = StartCoroutine(preP.getDetailsOnline(u_name, (res) =>
+			gameDetailsCoroutine = StartCoroutine(preP.getDetailsOnline(u_name, (res) =>
 			{
 				if (res == null)
 				{
@@ -1305,7 +1306,7 @@ public class TSGameControl : MonoBehaviour
 				}
 			}));
 
-			c5 = StartCoroutine(preP.getLast(u_name, (res) =>
+			lastResultsCoroutine = StartCoroutine(preP.getLast(u_name, (res) =>
 				{
 					if (res == null)
 					{
