@@ -729,8 +729,7 @@ public class TSGameControl : MonoBehaviour
 					bts.enabled = false;
 					takeValue = 1;
 					ClearBet();
-					string w = PlayerPrefs.GetString("winnerTS");
-					bal = bal + int.Parse(w);
+					bal = bal + int.Parse(PlayerPrefs.GetString("winnerTS"));
 					win = 0;
 					scoreD.text = bal.ToString();
 					winnerD.text = win.ToString();
