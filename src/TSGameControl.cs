@@ -1589,10 +1589,10 @@ public class TSGameControl : MonoBehaviour
 			else
 			{
 				Debug.Log(www.downloadHandler.text);
-				SimpleJSON.JSONObject PreP = (SimpleJSON.JSONObject)SimpleJSON.JSON.Parse(www.downloadHandler.text);
-				PlayerPrefs.SetString("points", PreP[0][0]["points"].Value);
-				PlayerPrefs.SetString("tempBal", PreP[0][0]["tempBal"].Value);
-				PlayerPrefs.SetString("winnerTS", PreP[0][0]["winnerTS"].Value);
+				SimpleJSON.JSONObject balanceJson = (SimpleJSON.JSONObject)SimpleJSON.JSON.Parse(www.downloadHandler.text);
+				PlayerPrefs.SetString("points", balanceJson[0][0]["points"].Value);
+				PlayerPrefs.SetString("tempBal", balanceJson[0][0]["tempBal"].Value);
+				PlayerPrefs.SetString("winnerTS", balanceJson[0][0]["winnerTS"].Value);
 				success?.Invoke(www.downloadHandler.text);
 			}
 		}
