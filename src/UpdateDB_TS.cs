@@ -57,7 +57,7 @@ public class UpdateDB_TS : MonoBehaviour
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/ts/bet");
 
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.SetRequestHeader("Content-Type", "application/json");
@@ -110,7 +110,7 @@ public class UpdateDB_TS : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
         
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/upd_ts");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.useHttpContinue = false;
@@ -136,7 +136,7 @@ public class UpdateDB_TS : MonoBehaviour
 
         // This endpoint has no game prefix, unlike "/ft/winn" and "/r/winn".
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/winn");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.useHttpContinue = false;
