@@ -55,10 +55,10 @@ public class ResultBlinkTS : MonoBehaviour {
 		// The cast truncates, so blinking runs only while the round timer is 11 to 53 in whole
 		// seconds.
 		if ((int)mt.myCoolTimer < 54 && (int)mt.myCoolTimer > 10) {
-			string temp= PlayerPrefs.GetString("res_ts");
+			string result= PlayerPrefs.GetString("res_ts");
 
 			// Only the strings "0" to "11" match; any other value leaves every cell as it is.
-			if(temp == "0"){
+			if(result == "0"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					// A cell showing neither of its two sprites never starts blinking, because
@@ -73,7 +73,7 @@ public class ResultBlinkTS : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "1"){
+			else if(result == "1"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b1.image.overrideSprite == dn1) {
@@ -87,7 +87,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "2"){
+			else if(result == "2"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b2.image.overrideSprite == dn2) {
@@ -100,7 +100,7 @@ public class ResultBlinkTS : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "3"){
+			else if(result == "3"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b3.image.overrideSprite == dn3) {
@@ -114,7 +114,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "4"){
+			else if(result == "4"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b4.image.overrideSprite == dn4) {
@@ -128,7 +128,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "5"){
+			else if(result == "5"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b5.image.overrideSprite == dn5) {
@@ -141,7 +141,7 @@ public class ResultBlinkTS : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "6"){
+			else if(result == "6"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b6.image.overrideSprite == dn6) {
@@ -154,7 +154,7 @@ public class ResultBlinkTS : MonoBehaviour {
 					}
 				}
 			}
-			else if(temp == "7"){
+			else if(result == "7"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b7.image.overrideSprite == dn7) {
@@ -168,7 +168,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "8"){
+			else if(result == "8"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b8.image.overrideSprite == dn8) {
@@ -182,7 +182,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "9"){
+			else if(result == "9"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b9.image.overrideSprite == dn9) {
@@ -196,7 +196,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 
 			}
-			else if(temp == "10"){
+			else if(result == "10"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b10.image.overrideSprite == dn10) {
@@ -210,7 +210,7 @@ public class ResultBlinkTS : MonoBehaviour {
 				}
 			}
 
-			else if(temp == "11"){
+			else if(result == "11"){
 				timer -= Time.deltaTime;
 				if (timer <= 0) {
 					if (b11.image.overrideSprite == dn11) {
