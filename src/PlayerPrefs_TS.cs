@@ -36,8 +36,8 @@ public class PlayerPrefs_TS : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getDetailsOnline(string username, Action<string> success)
     {
-        var gDetails = ConfigLoader.URL + "/ts/game";
-        using (UnityWebRequest www = UnityWebRequest.Get(gDetails))
+        var gameDetailsUrl = ConfigLoader.URL + "/ts/game";
+        using (UnityWebRequest www = UnityWebRequest.Get(gameDetailsUrl))
         {
             Debug.Log("Getting details of game:" + mt.myCoolTimer.ToString());
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+ PersistanceManagerScript.headerToken);
@@ -72,8 +72,8 @@ public class PlayerPrefs_TS : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getLast(string username, Action<string> success)
     {
-        var gDetails = ConfigLoader.URL + "/ts/lt";
-        using (UnityWebRequest www = UnityWebRequest.Get(gDetails))
+        var lastResultsUrl = ConfigLoader.URL + "/ts/lt";
+        using (UnityWebRequest www = UnityWebRequest.Get(lastResultsUrl))
         {
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+ PersistanceManagerScript.headerToken);
             www.timeout = 5;
