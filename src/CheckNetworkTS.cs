@@ -12,7 +12,7 @@ public class CheckNetworkTS : MonoBehaviour
     private TSGameControl tSGameControl;
     private PlayerPrefs_TS tSPlayerPref;
     private bool newScoreCoroutineRunning;
-    private bool startTimer;
+    private bool startupDelayOver;
 
    
 
@@ -22,7 +22,7 @@ public class CheckNetworkTS : MonoBehaviour
         tSGameControl = FindObjectOfType<TSGameControl>();
         tSPlayerPref = FindObjectOfType<PlayerPrefs_TS>();
         yield return new WaitForSeconds(3f);
-        startTimer = true;
+        startupDelayOver = true;
     }
 
     public void setOffline()
@@ -36,7 +36,7 @@ public class CheckNetworkTS : MonoBehaviour
 
     void Update()
     {
-        if(startTimer == true)
+        if(startupDelayOver == true)
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
