@@ -38,11 +38,11 @@ public class WheelCamera : MonoBehaviour
         Vector3 firstCameraAngle = new Vector3(0, 0, 0);
 
 
-        StartCoroutine(transformX(firstCameraPosition,secondCameraPosition,0.1f));
-        StartCoroutine(transformY(Vector3.right * 54.2f,0.1f));
+        StartCoroutine(moveCamera(firstCameraPosition,secondCameraPosition,0.1f));
+        StartCoroutine(tiltCamera(Vector3.right * 54.2f,0.1f));
     }
 
-    private IEnumerator transformX(Vector3 first,Vector3 second,float scaler)
+    private IEnumerator moveCamera(Vector3 first,Vector3 second,float scaler)
     {
         float time = 0;
         while (time < 1)
@@ -55,7 +55,7 @@ public class WheelCamera : MonoBehaviour
         }
     }
 
-    private IEnumerator transformY(Vector3 second,float scaler)
+    private IEnumerator tiltCamera(Vector3 second,float scaler)
     {
         Quaternion fromAngle = transform.localRotation;
         // The target angle is added to the current rotation, so each call tilts by a relative
@@ -79,7 +79,7 @@ public class WheelCamera : MonoBehaviour
 		Vector3 firstAngle = new Vector3 (54.2f, 0, 0);
 		Vector3 secondAngle = new Vector3 (0, 0, 0);
         
-        StartCoroutine(transformX(firstPosition,secondPosition,-0.1f));
-        StartCoroutine(transformY(Vector3.left * 54.2f,-0.1f));
+        StartCoroutine(moveCamera(firstPosition,secondPosition,-0.1f));
+        StartCoroutine(tiltCamera(Vector3.left * 54.2f,-0.1f));
     }
 }
