@@ -67,7 +67,7 @@ public class ResultBlinkR : MonoBehaviour {
 
 
 	public Sprite winImage;
-	private GameObject newObject;
+	private GameObject crown;
 	public myTimer mt;
 	public string temp;
 
@@ -157,15 +157,15 @@ public class ResultBlinkR : MonoBehaviour {
 			if(showWinningIcon){
 				OffAll ();
 				showWinningIcon = false;
-				newObject = new GameObject ();
-				newObject.name = "winning_crown";
-				RectTransform rt = newObject.AddComponent<RectTransform> ();
+				crown = new GameObject ();
+				crown.name = "winning_crown";
+				RectTransform rt = crown.AddComponent<RectTransform> ();
 				// Assigning parent directly keeps the world position, which is then overwritten to
 				// sit on the winning cell.
 				rt.parent = gameObject.transform;
-				Image im = newObject.AddComponent<Image> ();
+				Image im = crown.AddComponent<Image> ();
 				im.sprite = winImage;
-				Button b = newObject.AddComponent<Button> ();
+				Button b = crown.AddComponent<Button> ();
 
 				rt.localRotation = Quaternion.identity;
 				rt.localScale = new Vector3 (1, 1, 1);
@@ -175,7 +175,7 @@ public class ResultBlinkR : MonoBehaviour {
 				rt.SetAsLastSibling ();
 				// Tapping the crown removes it early; the window keeps running and the cell keeps
 				// flashing.
-				b.onClick.AddListener(() => DestroyObject());
+				b.onClick.AddListener(() => DestroyCrown());
 
 			}
 
@@ -202,12 +202,12 @@ public class ResultBlinkR : MonoBehaviour {
 			// Destroy on an object that is already gone does nothing, so this is fine after the
 			// crown was tapped away.
 			if (!showWinningIcon) {
-				DestroyObject ();
+				DestroyCrown ();
 				showWinningIcon = true;
 			}
 		}
 	}
-	private void DestroyObject(){
-		Destroy (newObject);
+	private void DestroyCrown(){
+		Destroy (crown);
 	}
 }
