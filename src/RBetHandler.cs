@@ -10,7 +10,7 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private bool _pressed;
     private RGameControl gameControl;
     private Button b;
-    private string btnName;
+    private string betKey;
     private DateTime timeStarted;
     private bool longPress = false;
     private bool executedOnce = false;
@@ -23,18 +23,18 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private void Awake()
     {
         b = this.GetComponent<Button>();
-        btnName = b.name;
-        if (btnName.StartsWith("B")){
-            btnName = btnName.Split('B')[1];
-            btnName = btnName + 'c';
+        betKey = b.name;
+        if (betKey.StartsWith("B")){
+            betKey = betKey.Split('B')[1];
+            betKey = betKey + 'c';
         }
-        btnName = btnName.ToLower();
+        betKey = betKey.ToLower();
     }
 
     public void OnPointerDown(PointerEventData eventData)
     {
         rightClick = eventData.button == PointerEventData.InputButton.Right;
-        timeStarted = System.DateTime.Now;
+        timeStarted = DateTime.Now;
         _pressed = true;
     }
 
@@ -67,7 +67,7 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             if (!executedOnce)
             {
                 gameControl.betClick.Play();
-                gameControl.LoadOnBet(btnName, rightClick);    
+                gameControl.LoadOnBet(betKey, rightClick);    
                 executedOnce = true;
             }
         }
@@ -82,7 +82,7 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         // Repeats every 0.1 s until the press is released or the button stops being interactable,
         // then stops the sound.
         while(longPress && _pressed && b.interactable){
-            gameControl.LoadOnBet(btnName, rightClick);
+            gameControl.LoadOnBet(betKey, rightClick);
             yield return new WaitForSeconds(0.1f);
         }
         gameControl.contBetClick.Stop();
