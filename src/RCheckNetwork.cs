@@ -68,7 +68,7 @@ public class RCheckNetwork : MonoBehaviour {
 		while (timer.myCoolTimer < 10 || timer.myCoolTimer > 54) {
 			yield return new WaitForSeconds (0.5f);
 		}
-		String username = PersistanceManagerScript.Instance.user_session;
+		string username = PersistanceManagerScript.Instance.user_session;
 		StartCoroutine(rPlayerPref.getDetailsOnline((temp) =>{
 			if(temp != null){
 				last10Data.Start ();

@@ -89,7 +89,7 @@ public class UpdateDB_R : MonoBehaviour
         Debug.Log(jsonData);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/r/bet");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.SetRequestHeader("Content-Type", "application/json");
@@ -188,7 +188,7 @@ public class UpdateDB_R : MonoBehaviour
         string jsonData = JsonUtility.ToJson(user);
 
         UnityWebRequest www = new UnityWebRequest(ConfigLoader.URL + "/r/winn");
-        www.uploadHandler = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
+        www.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(jsonData.ToCharArray()));
         www.downloadHandler = new DownloadHandlerBuffer();
         www.method = "POST";
         www.useHttpContinue = false;
