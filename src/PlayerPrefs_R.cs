@@ -38,8 +38,7 @@ public class PlayerPrefs_R : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getDetailsOnline(Action<string> success = null)
     {
-        var gDetails = ConfigLoader.URL + "/r/game";
-        using (UnityWebRequest www = UnityWebRequest.Get(gDetails)) {
+        using (UnityWebRequest www = UnityWebRequest.Get(ConfigLoader.URL + "/r/game")) {
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+PersistanceManagerScript.headerToken);
             www.timeout = 5;
             www.useHttpContinue = false;
