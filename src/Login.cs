@@ -30,7 +30,7 @@ public class Login : MonoBehaviour
 	string u_pass;
 	string status;
 	string on_off;
-	private Coroutine clogin;
+	private Coroutine loginCoroutine;
 	private IEnumerator loginRoutine;
 	private Coroutine con;
 	private Coroutine cexit;
@@ -98,8 +98,8 @@ public class Login : MonoBehaviour
 	{
 		// Stopping the previous attempt keeps at most one login request in flight, so a repeated
 		// Enter cannot leave two responses racing.
-		if (clogin != null) {
-			StopCoroutine (clogin);
+		if (loginCoroutine != null) {
+			StopCoroutine (loginCoroutine);
 			// A stopped coroutine does not leave its using block, so its request is disposed here.
 			((IDisposable)loginRoutine).Dispose ();
 		}
@@ -109,7 +109,7 @@ public class Login : MonoBehaviour
 		username = "GK" + user.text;
 		password = pass.text;
 		loginRoutine = newlogin (username, password);
-		clogin = StartCoroutine (loginRoutine);
+		loginCoroutine = StartCoroutine (loginRoutine);
 	}
 
 	/// <summary>
@@ -130,13 +130,13 @@ public class Login : MonoBehaviour
 	
 
 
-		string username = doubleBase64Encoder (uname);
+		string encodedUsername = doubleBase64Encoder (uname);
 
-		string password = doubleBase64Encoder (upass);
+		string encodedPassword = doubleBase64Encoder (upass);
 
 		WWWForm form = new WWWForm ();
-		form.AddField ("uname", username);
-		form.AddField ("upass", password);
+		form.AddField ("uname", encodedUsername);
+		form.AddField ("upass", encodedPassword);
 		t1 = Time.time;
 		using (UnityWebRequest www = UnityWebRequest.Post (ConfigLoader.URL + "/login", form)) {
 			
