@@ -41,7 +41,7 @@ public class DashboardNav : MonoBehaviour
 
     private Coroutine online;
     private Coroutine logout;
-    private Coroutine cbal;
+    private Coroutine balanceCoroutine;
 
 
     private double reload = 0.1;
@@ -52,9 +52,9 @@ public class DashboardNav : MonoBehaviour
         popupPanel.SetActive(false);            
 
         username = PersistanceManagerScript.Instance.user_session;
-        if(cbal != null)
-            StopCoroutine(cbal);
-        cbal = StartCoroutine(GetUserBal(username));
+        if(balanceCoroutine != null)
+            StopCoroutine(balanceCoroutine);
+        balanceCoroutine = StartCoroutine(GetUserBal(username));
         if (PlayerPrefs.HasKey("betVal"))
         {
            
@@ -74,7 +74,7 @@ public class DashboardNav : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         reload -= Time.deltaTime;
         ID.text = username;
         points.text = ((double.Parse(PlayerPrefs.GetString("tempBal")) + double.Parse(PlayerPrefs.GetString("betVal")))).ToString();
