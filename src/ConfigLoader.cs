@@ -37,8 +37,7 @@ public class ConfigLoader : MonoBehaviour
             else
             {
                 Debug.Log(www.downloadHandler.text);
-                string jsonString = www.downloadHandler.text;
-                xmlDoc.LoadXml(jsonString);
+                xmlDoc.LoadXml(www.downloadHandler.text);
             }
         }
         else
