@@ -17,14 +17,14 @@ public class GameClock : MonoBehaviour
 
     bool toggle=false;
 
-    Color c, newC;
+    Color normalColor, blinkColor;
 
     void Start()
     {
         Debug.Log("game clock start");
         SyncTime(success => { connected = true; });
-        c = gameObject.GetComponent<Image>().color;
-        newC = new Color(8f / 255f, 233f / 255f, 1);
+        normalColor = gameObject.GetComponent<Image>().color;
+        blinkColor = new Color(8f / 255f, 233f / 255f, 1);
     }
 
     // Update is called once per frame
@@ -39,14 +39,14 @@ public class GameClock : MonoBehaviour
                 syncFlag = true;
 
             }
-            int spry = (int)Math.Floor(timeLeft);
-            if (spry != timer)
+            int secondsLeft = (int)Math.Floor(timeLeft);
+            if (secondsLeft != timer)
             {
-                timer = spry;
+                timer = secondsLeft;
                 TSDataManager.Instance.Timer = timer;
                 gameClock.text = "00:" + timer.ToString("00");
             }
-            if (spry == 30 && syncFlag)
+            if (secondsLeft == 30 && syncFlag)
             {
                 syncFlag = false;
                 SyncTime(null);
@@ -69,25 +69,25 @@ public class GameClock : MonoBehaviour
         bool toggle = true;
         while(timer>=10 && timer<=15){
             if(toggle){
-                gameObject.GetComponent<Image>().color=newC;
+                gameObject.GetComponent<Image>().color=blinkColor;
                 toggle=false;
             }
             else if(!toggle){
-                gameObject.GetComponent<Image>().color=c;
+                gameObject.GetComponent<Image>().color=normalColor;
                 toggle=true;
             }
             yield return new WaitForSeconds(0.5f);
         }
-        gameObject.GetComponent<Image>().color=c;
+        gameObject.GetComponent<Image>().color=normalColor;
         blinkDone=true;
     }
-    void SyncTime(Action<string> s)
+    void SyncTime(Action<string> onSuccess)
     {
         TitliDBManager.Instance.SyncTime(
            success => {
                timeLeft = double.Parse(success);
                failedAttempts = 0;
-               s?.Invoke(success);
+               onSuccess?.Invoke(success);
            },
            error =>
            {
@@ -95,7 +95,7 @@ public class GameClock : MonoBehaviour
                failedAttempts++;
                if (failedAttempts < 3)
                {
-                   SyncTime(s);
+                   SyncTime(onSuccess);
                }
            });
     }
