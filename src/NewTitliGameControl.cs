@@ -44,7 +44,7 @@ public class NewTitliGameControl : MonoBehaviour
     private bool sendBetFlag = true;
     private bool getGameResultFlag = true;
     private bool displayResultFlag = true;
-    private bool keyFlag = true;
+    private bool betTimeOverFlag = true;
 
     private bool isConnected = true;
 
@@ -52,7 +52,7 @@ public class NewTitliGameControl : MonoBehaviour
 
     bool loginCheckFlag = false;
 
-    #region serive calls
+    #region service calls
         public void OnGameResult(Action<String> s,string succ = null)
         {
 
@@ -63,13 +63,12 @@ public class NewTitliGameControl : MonoBehaviour
         TSDataManager.Instance.GameResult =int.Parse( PlayerPrefs.GetString("res_ts"));
         TSDataManager.Instance.SphereAngle =float.Parse( PlayerPrefs.GetString("b_a_ts"));
 
-        string a = PlayerPrefs.GetString("ltTS");
-        string[] b = a.Split(' ');
+        string[] lastResults = PlayerPrefs.GetString("ltTS").Split(' ');
 
-        for (int i = 0; i < b.Length; i++)
+        for (int i = 0; i < lastResults.Length; i++)
         {
 
-            last5Data[i] = int.Parse(b[i]);
+            last5Data[i] = int.Parse(lastResults[i]);
         }
         isConnected = true;
         s?.Invoke(succ);
@@ -156,12 +155,12 @@ public class NewTitliGameControl : MonoBehaviour
     {
 
 
-        if(keyFlag)
+        if(betTimeOverFlag)
     {
         if (localTimer <= 10 || localTimer > 55)
         {
             message.text = "Bet Time Over";
-            keyFlag = false;
+            betTimeOverFlag = false;
             AllButtonsInteraction(false);
             TSDataManager.Instance.AnimateWinner = false;
         }
@@ -206,9 +205,9 @@ public class NewTitliGameControl : MonoBehaviour
         TitliDBManager.Instance.GetUserBal(
             success =>
             {
-                JSONNode b = JSON.Parse(success);
-                previousWinAmt = b["result"][0]["winnerTS"].AsDouble;
-                totalBalance = b["result"][0]["points"].AsDouble;
+                JSONNode response = JSON.Parse(success);
+                previousWinAmt = response["result"][0]["winnerTS"].AsDouble;
+                totalBalance = response["result"][0]["points"].AsDouble;
                 s?.Invoke(success);
             },
             error =>
@@ -481,15 +480,15 @@ public class NewTitliGameControl : MonoBehaviour
         TitliDBManager.Instance.GetGameResult(
             success =>
             {
-                JSONObject b = (JSONObject)SimpleJSON.JSON.Parse(success);
+                JSONObject response = (JSONObject)JSON.Parse(success);
 
                 previousWinAmt += winAmt;
                
-                winAmt = b[0][0]["win_amt"].AsDouble;
+                winAmt = response[0][0]["win_amt"].AsDouble;
                 
-                TSDataManager.Instance.GameResult = b[0][0]["game_result"].AsInt;
-                SimpleJSON.JSONArray arr = (JSONArray)b["result"][1]["last"];
-                TSDataManager.Instance.SphereAngle = b[0][0]["sphere_angle"].AsFloat;
+                TSDataManager.Instance.GameResult = response[0][0]["game_result"].AsInt;
+                JSONArray arr = (JSONArray)response["result"][1]["last"];
+                TSDataManager.Instance.SphereAngle = response[0][0]["sphere_angle"].AsFloat;
 
                 for (int i = 0; i < arr.Count; i++)
                 {
@@ -514,9 +513,9 @@ public class NewTitliGameControl : MonoBehaviour
         TitliDBManager.Instance.GetGameLastData(
             success =>
             {
-                JSONObject b = (JSONObject)SimpleJSON.JSON.Parse(success);
+                JSONObject response = (JSONObject)JSON.Parse(success);
 
-                SimpleJSON.JSONArray arr = (JSONArray)b["result"];
+                JSONArray arr = (JSONArray)response["result"];
 
                 for (int i = 0; i < arr.Count; i++)
                 {
@@ -614,7 +613,7 @@ public class NewTitliGameControl : MonoBehaviour
     {
         displayResultFlag = value;
         getGameResultFlag = value;
-        keyFlag = value;
+        betTimeOverFlag = value;
         sendBetFlag = value;
     }
     private void LoginCheck()
@@ -622,9 +621,9 @@ public class NewTitliGameControl : MonoBehaviour
         TitliDBManager.Instance.LoginCheck(
             success =>
              {
-                 JSONObject j = (JSONObject)SimpleJSON.JSON.Parse(success);
+                 JSONObject response = (JSONObject)JSON.Parse(success);
 
-                if (j[0][0]["status"].Value == "0" || j[0][0]["status"].Value != PlayerPrefs.GetString("uniqid"))
+                if (response[0][0]["status"].Value == "0" || response[0][0]["status"].Value != PlayerPrefs.GetString("uniqid"))
                 {
                     SceneManager.LoadScene(0);
                 }
@@ -702,14 +701,14 @@ public class NewTitliGameControl : MonoBehaviour
 
      public void DisplayBet()
      {
-             double totalbet=0;
+             double heldBetTotal=0;
 
              for(int a=0; a<SyncManager.Instance.TSHolding.Length; a++)
              {
-                 totalbet += SyncManager.Instance.TSHolding[a];
+                 heldBetTotal += SyncManager.Instance.TSHolding[a];
                  betBtns[a].GetComponentInChildren<Text>().text = SyncManager.Instance.TSHolding[a].ToString();
              }
-             totalBet = totalbet;
+             totalBet = heldBetTotal;
              UpdateGameStates();
      }
 }
