@@ -8,20 +8,20 @@ public class BetButtonHandler : MonoBehaviour, IPointerClickHandler
 {
     public int betButtonId;
 
-    Button b;
+    Button button;
 
     NewTitliGameControl gameControl;
 
     // Use this for initialization
     void Awake()
     {
-        b = GetComponent<Button>();
+        button = GetComponent<Button>();
         gameControl = FindObjectOfType<NewTitliGameControl>();
     }
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (b.IsInteractable())
+        if (button.IsInteractable())
         {
             if (eventData.button == PointerEventData.InputButton.Right)
                 gameControl.BetClearClick(betButtonId);
@@ -51,17 +51,17 @@ public class BetButtonHandler : MonoBehaviour, IPointerClickHandler
     {
         bool toggle = true;
         // Taken before the first swap so the button can be restored after blinking.
-        Sprite normalSprite = b.image.sprite;
+        Sprite normalSprite = button.image.sprite;
         while (TSDataManager.Instance.AnimateWinner && betButtonId == TSDataManager.Instance.GameResult)
         {
             if (toggle)
             {
-                b.image.sprite = b.spriteState.highlightedSprite;
+                button.image.sprite = button.spriteState.highlightedSprite;
                 toggle = false;
             }
             else if (!toggle)
             {
-                b.image.sprite = normalSprite;
+                button.image.sprite = normalSprite;
                 toggle = true;
             }
 
@@ -69,7 +69,7 @@ public class BetButtonHandler : MonoBehaviour, IPointerClickHandler
             yield return new WaitForSeconds(0.25f);
         }
 
-        b.image.sprite = normalSprite;
+        button.image.sprite = normalSprite;
         // Re-armed so the button can blink again in a later round.
         animate = true;
     }

@@ -6,16 +6,16 @@ using UnityEngine.EventSystems;
 public class BetCoinHandler: MonoBehaviour, IPointerClickHandler
 {
     public int betCoinVal;
-    Button b;
+    Button button;
     Sprite highlightedSprite;
     Sprite normalSprite;
     bool animate = true;
 
     private void Awake()
     {
-        b = GetComponent<Button>();
+        button = GetComponent<Button>();
         highlightedSprite = Resources.Load<Sprite>("new_titli_bet_icons/coin-selected");
-        normalSprite = b.image.sprite;
+        normalSprite = button.image.sprite;
     }
 
     void Update()
@@ -37,12 +37,12 @@ public class BetCoinHandler: MonoBehaviour, IPointerClickHandler
         {
             if (toggle)
             {
-                b.image.sprite = highlightedSprite;
+                button.image.sprite = highlightedSprite;
                 toggle = false;
             }
             else if (!toggle)
             {
-                b.image.sprite = normalSprite;
+                button.image.sprite = normalSprite;
                 toggle = true;
             }
             // Each frame lasts 0.25 s, so one full blink takes 0.5 s.
@@ -50,7 +50,7 @@ public class BetCoinHandler: MonoBehaviour, IPointerClickHandler
         }
 
         // Restores the normal sprite so a deselected coin never stays on the highlighted frame.
-        b.image.sprite = normalSprite;
+        button.image.sprite = normalSprite;
         animate = true;
     }
 
