@@ -41,7 +41,7 @@ public class PointsTransferScreen : MonoBehaviour
             string jsonData = JsonUtility.ToJson(new TransferData()
             {
                 toAccount = toAccount.text,
-                password = this.pin.text,
+                password = pin.text,
                 amount = double.Parse(amount.text)
             });
 
