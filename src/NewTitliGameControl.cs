@@ -200,7 +200,7 @@ public class NewTitliGameControl : MonoBehaviour
 
     }
 
-    private void GetUserBal(Action<string> s, Action<string> e)
+    private void GetUserBal(Action<string> onSuccess, Action<string> onError)
     {
         TitliDBManager.Instance.GetUserBal(
             success =>
@@ -208,13 +208,13 @@ public class NewTitliGameControl : MonoBehaviour
                 JSONNode response = JSON.Parse(success);
                 previousWinAmt = response["result"][0]["winnerTS"].AsDouble;
                 totalBalance = response["result"][0]["points"].AsDouble;
-                s?.Invoke(success);
+                onSuccess?.Invoke(success);
             },
             error =>
             {
                 isConnected = false;
                 Debug.Log(error);
-                e?.Invoke(error);
+                onError?.Invoke(error);
             }
             );
     }
@@ -475,7 +475,7 @@ public class NewTitliGameControl : MonoBehaviour
         activateButtons("btn_split_4", interaction);
     }
 
-    private void GetGameResult(Action<string> s, Action<string> e)
+    private void GetGameResult(Action<string> onSuccess, Action<string> onError)
     {
         TitliDBManager.Instance.GetGameResult(
             success =>
@@ -496,19 +496,19 @@ public class NewTitliGameControl : MonoBehaviour
                     last5Data[arr.Count - 1 - i] = (int)arr[i]["game_result"];
                 }
                 isConnected = true;
-                s?.Invoke(success);
+                onSuccess?.Invoke(success);
             },
             error =>
             {
                 isConnected = false;
                 Debug.Log(error);
-                e?.Invoke(error);
+                onError?.Invoke(error);
             }
             );
 
 
     } 
-    private void GetGameLastData(Action<string> s)
+    private void GetGameLastData(Action<string> onSuccess)
     {
         TitliDBManager.Instance.GetGameLastData(
             success =>
@@ -523,7 +523,7 @@ public class NewTitliGameControl : MonoBehaviour
                     last5Data[i] = (int)arr[i]["game_result"];
                 }
 
-                s?.Invoke(success);
+                onSuccess?.Invoke(success);
             },
             error =>
             {
