@@ -13,7 +13,7 @@ public class CheckNetworkFT : MonoBehaviour
     private FTGameControl fTGameControl;
     private PlayerPrefs_FT fTPlayerPref;
     private bool newScoreCoroutineRunning;
-    private bool startTimer;
+    private bool startupDelayOver;
 
    
 
@@ -23,7 +23,7 @@ public class CheckNetworkFT : MonoBehaviour
         fTGameControl = FindObjectOfType<FTGameControl>();
         fTPlayerPref = FindObjectOfType<PlayerPrefs_FT>();
         yield return new WaitForSeconds(3f);
-        startTimer = true;
+        startupDelayOver = true;
     }
 
     public void setOffline()
@@ -37,7 +37,7 @@ public class CheckNetworkFT : MonoBehaviour
 
     void Update()
     {
-        if(startTimer == true)
+        if(startupDelayOver == true)
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {

@@ -25,7 +25,7 @@ public class FTGameControl : MonoBehaviour
     private Coroutine c5;
     private Coroutine c6;
     private Coroutine c7;
-    private Coroutine takeCoroutine;
+    private Coroutine takeWinningsCoroutine;
     #endregion
     public int happen1 =0;
     public double c_balance = 0;
@@ -546,9 +546,9 @@ public class FTGameControl : MonoBehaviour
     {
         if (takeValue == 0)
         {
-            if (takeCoroutine != null)
-                StopCoroutine(takeCoroutine);
-            takeCoroutine = StartCoroutine(ins.UpdateUserInfo(u_name, (res) =>
+            if (takeWinningsCoroutine != null)
+                StopCoroutine(takeWinningsCoroutine);
+            takeWinningsCoroutine = StartCoroutine(ins.UpdateUserInfo(u_name, (res) =>
             {
                 if(res != null)
                 {
@@ -1331,8 +1331,8 @@ public class FTGameControl : MonoBehaviour
             // onlineUpd is cleared again at second 10.
             if (onlineUpd == 0)
             {
-                if (takeCoroutine != null)
-                    StopCoroutine(takeCoroutine);                
+                if (takeWinningsCoroutine != null)
+                    StopCoroutine(takeWinningsCoroutine);                
                 onlineUpd = 1;
             }            
         }

@@ -36,8 +36,7 @@ public class PlayerPrefs_TS : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getDetailsOnline(string username, Action<string> success)
     {
-        var gameDetailsUrl = ConfigLoader.URL + "/ts/game";
-        using (UnityWebRequest www = UnityWebRequest.Get(gameDetailsUrl))
+        using (UnityWebRequest www = UnityWebRequest.Get(ConfigLoader.URL + "/ts/game"))
         {
             Debug.Log("Getting details of game:" + mt.myCoolTimer.ToString());
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+ PersistanceManagerScript.headerToken);
@@ -72,8 +71,7 @@ public class PlayerPrefs_TS : MonoBehaviour
     //To fetch details from Player Preferences
     public IEnumerator getLast(string username, Action<string> success)
     {
-        var lastResultsUrl = ConfigLoader.URL + "/ts/lt";
-        using (UnityWebRequest www = UnityWebRequest.Get(lastResultsUrl))
+        using (UnityWebRequest www = UnityWebRequest.Get(ConfigLoader.URL + "/ts/lt"))
         {
             www.SetRequestHeader(PersistanceManagerScript.headerkey, PersistanceManagerScript.token_Type+" "+ PersistanceManagerScript.headerToken);
             www.timeout = 5;

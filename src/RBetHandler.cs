@@ -9,7 +9,7 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     private bool _pressed;
     private RGameControl gameControl;
-    private Button b;
+    private Button button;
     private string betKey;
     private DateTime timeStarted;
     private bool longPress = false;
@@ -22,8 +22,8 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     /// </summary>
     private void Awake()
     {
-        b = this.GetComponent<Button>();
-        betKey = b.name;
+        button = this.GetComponent<Button>();
+        betKey = button.name;
         if (betKey.StartsWith("B")){
             betKey = betKey.Split('B')[1];
             betKey = betKey + 'c';
@@ -47,7 +47,7 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     void Update()
     {
-        if (_pressed && b.IsInteractable())
+        if (_pressed && button.IsInteractable())
         {
             if (!longPress)
             {
@@ -81,7 +81,7 @@ public class RBetHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private IEnumerator ContinuousBet(){
         // Repeats every 0.1 s until the press is released or the button stops being interactable,
         // then stops the sound.
-        while(longPress && _pressed && b.interactable){
+        while(longPress && _pressed && button.interactable){
             gameControl.LoadOnBet(betKey, rightClick);
             yield return new WaitForSeconds(0.1f);
         }

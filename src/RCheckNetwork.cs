@@ -22,7 +22,7 @@ public class RCheckNetwork : MonoBehaviour {
 	/// coroutine each frame.
 	/// </summary>
 	private int reload=1;
-	private bool startTimer;
+	private bool startupDelayOver;
 	public InputField scoreD;
     IEnumerator Start() {
         timer = FindObjectOfType (typeof(myTimer)) as myTimer;
@@ -32,7 +32,7 @@ public class RCheckNetwork : MonoBehaviour {
         // Connectivity checks begin only 3 seconds after start, so the overlay is not shown before
         // the scene has settled.
         yield return new WaitForSeconds (3);
-        startTimer = true;
+        startupDelayOver = true;
 	}
 
 	public void setOffline(){
@@ -46,7 +46,7 @@ public class RCheckNetwork : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (startTimer) {
+		if (startupDelayOver) {
 			if (Application.internetReachability == NetworkReachability.NotReachable) {
 				isConnected = false;
 			} else {

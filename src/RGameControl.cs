@@ -334,15 +334,15 @@ public class RGameControl : MonoBehaviour
     /// <summary>
     /// A negative angle means "leave this part as it is".
     /// </summary>
-    public void Wheel_Ball(float BallAngle, float WheelAngle)
+    public void Wheel_Ball(float ballAngle, float wheelAngle)
     {
-        if (BallAngle > -1)
+        if (ballAngle > -1)
         {
-            mr.transform.rotation = Quaternion.Euler(0, BallAngle, 0);
+            mr.transform.rotation = Quaternion.Euler(0, ballAngle, 0);
         }
-        if (WheelAngle > -1)
+        if (wheelAngle > -1)
         {
-            sr1.transform.rotation = Quaternion.Euler(0, 0, WheelAngle);
+            sr1.transform.rotation = Quaternion.Euler(0, 0, wheelAngle);
         }
     }
 

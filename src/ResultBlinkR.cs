@@ -150,8 +150,8 @@ public class ResultBlinkR : MonoBehaviour {
 		// The cast truncates, so the result window is 46 to 53 in whole seconds.
 		if ((int)mt.myCoolTimer < 54 && (int)mt.myCoolTimer > 45) {
 
-			string temp= PlayerPrefs.GetString("res_r");
-			this.temp = temp;
+			string result= PlayerPrefs.GetString("res_r");
+			temp = result;
 			// Runs once per window: it clears the old highlights and creates the crown, and is
 			// armed again only after the window ends.
 			if(showWinningIcon){
@@ -169,7 +169,7 @@ public class ResultBlinkR : MonoBehaviour {
 
 				rt.localRotation = Quaternion.identity;
 				rt.localScale = new Vector3 (1, 1, 1);
-				rt.position = allButtons [temp].transform.position;
+				rt.position = allButtons [result].transform.position;
 				// The crown is drawn last among its siblings, so it appears on top of the board
 				// cells.
 				rt.SetAsLastSibling ();
@@ -184,16 +184,16 @@ public class ResultBlinkR : MonoBehaviour {
 				// lite alternates between 1 (opaque) and 0 (transparent) on each expiry of timer,
 				// giving an on/off flash every delay seconds.
 				if (lite == 1) {
-					ColorBlock cb = allButtons [temp].colors;
+					ColorBlock cb = allButtons [result].colors;
 					cb.normalColor = new Color32(245, 245, 245, 255);
-					allButtons [temp].colors = cb;
+					allButtons [result].colors = cb;
 					lite=0;
 					timer = delay;
 				}
 				else if (lite == 0) {
-					ColorBlock cb = allButtons [temp].colors;
+					ColorBlock cb = allButtons [result].colors;
 					cb.normalColor = new Color32(245, 245, 245, 0);
-					allButtons [temp].colors = cb;
+					allButtons [result].colors = cb;
 					lite=1;
 					timer = delay;
 				}

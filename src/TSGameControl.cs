@@ -896,15 +896,15 @@ public class TSGameControl : MonoBehaviour
 	/// <summary>
 	/// A negative angle means "leave this part unchanged". Any value above -1 is applied directly.
 	/// </summary>
-	public void Wheel_Ball(float BallAngle, float WheelAngle)
+	public void Wheel_Ball(float ballAngle, float wheelAngle)
 	{
-		if (BallAngle > -1)
+		if (ballAngle > -1)
 		{
-			mr.transform.rotation = Quaternion.Euler(0, BallAngle, 0);
+			mr.transform.rotation = Quaternion.Euler(0, ballAngle, 0);
 		}
-		if (WheelAngle > -1)
+		if (wheelAngle > -1)
 		{
-			sr1.transform.rotation = Quaternion.Euler(0, 0, WheelAngle);
+			sr1.transform.rotation = Quaternion.Euler(0, 0, wheelAngle);
 		}
 	}
 	private void rotateWheel(float speedW)
