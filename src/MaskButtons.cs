@@ -39,7 +39,7 @@ public class MaskButtons : MonoBehaviour
 	/// <summary>
 	/// This is the union of all groups. It is filled at the end of Start and is empty before then.
 	/// </summary>
-	private Dictionary<string, Button> result = new Dictionary<string, Button> ();
+	private Dictionary<string, Button> allButtons = new Dictionary<string, Button> ();
     /// <summary>
     /// Dictionary.Add throws on a repeated key, so every key must be unique within its group. An
     /// empty inspector slot is still added, with no button behind it.
@@ -269,17 +269,17 @@ public class MaskButtons : MonoBehaviour
 	/// </summary>
 	public Dictionary<string, Button> GetAllButtons ()
 	{
-		return result;
+		return allButtons;
 	}
 
 	private void AddAllButtons ()
 	{
-		AddDictionary (result, numberBtns);
-		AddDictionary (result, specialBtns);
-		AddDictionary (result, combo2Btns);
-		AddDictionary (result, combo3Btns);
-		AddDictionary (result, combo4Btns);
-		AddDictionary (result, combo6Btns);
+		AddDictionary (allButtons, numberBtns);
+		AddDictionary (allButtons, specialBtns);
+		AddDictionary (allButtons, combo2Btns);
+		AddDictionary (allButtons, combo3Btns);
+		AddDictionary (allButtons, combo4Btns);
+		AddDictionary (allButtons, combo6Btns);
 	}
 
 	/// <summary>

@@ -40,23 +40,23 @@ public class RLast10Data : MonoBehaviour {
         if(spl.Length > 0 && spl[0] != string.Empty)
         {
             m1.text = spl[0];
-            m1.color = SetColor(spl[0]);
+            m1.color = GetColor(spl[0]);
         }
         if (spl.Length > 1 && spl[1] != string.Empty) { 
             m2.text = spl[1];
-            m2.color = SetColor(spl[1]);
+            m2.color = GetColor(spl[1]);
         }
         if (spl.Length > 2 && spl[2] != string.Empty) { 
             m3.text = spl[2];
-            m3.color = SetColor(spl[2]);
+            m3.color = GetColor(spl[2]);
         }
         if (spl.Length > 3 && spl[3] != string.Empty) { 
             m4.text = spl[3];
-            m4.color = SetColor(spl[3]);
+            m4.color = GetColor(spl[3]);
         }
         if (spl.Length > 4 && spl[4] != string.Empty) { 
             m5.text = spl[4];
-            m5.color = SetColor(spl[4]);
+            m5.color = GetColor(spl[4]);
         }
     }
 
@@ -64,7 +64,7 @@ public class RLast10Data : MonoBehaviour {
     /// int.Parse throws on any non-numeric entry. "00" and "0" both parse to 0, so the string test
     /// comes first. Examples: 2 is black, 3 red, 11 black, 12 red.
     /// </summary>
-    Color SetColor(string v)
+    Color GetColor(string v)
     {
         int num = int.Parse(v);
         
